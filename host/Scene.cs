@@ -1,0 +1,236 @@
+// The host's scene: builds the objects the Unity scene holds, fills their Inspector fields, calls
+// Awake and Start, and plays the engine's part for each command (a click, a tap, frames passing).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using SpriteTile;
+
+public class Scene
+{
+    const BindingFlags any_instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    // The root objects and the components each carries, in the order Unity would start them.
+    static readonly string[][] layout = {
+        new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder" },
+        new[] { "SceneMgr", "SceneManagement", "CreditsHandler", "HelpHandler" },
+    };
+
+    // How many objects the scene gives a List<GameObject> field: the highest index the code uses.
+    static readonly Dictionary<string, int> list_sizes = new Dictionary<string, int> {
+        { "HelpHandler.HelpPages", 75 },
+    };
+
+    // Values typed into the Inspector.
+    static readonly Dictionary<string, object> inspector_values = new Dictionary<string, object> {
+        { "DgnBuilder.min_setid", 0 }, { "DgnBuilder.max_setid", 40 },
+        { "DgnBuilder.min_tileid", 0 }, { "DgnBuilder.max_tileid", 255 },
+    };
+
+    public readonly Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
+    public readonly List<GameObject> objects = new List<GameObject>();
+    public readonly List<Component> components = new List<Component>();
+
+    public static Scene build()
+    {
+        Tile.EraseLevel();
+        Time.time = 0f;
+        Time.realtimeSinceStartup = 0f;
+        Scene scene = new Scene();
+        foreach (string[] root in layout) {
+            GameObject go = new GameObject(root[0]);
+            scene.roots[root[0]] = go;
+            scene.objects.Add(go);
+            for (int i = 1; i < root.Length; i++) {
+                scene.components.Add(go.AddComponent(game_type(root[i])));
+            }
+        }
+        foreach (Component c in scene.components.ToArray()) {
+            scene.fill_fields(c);
+        }
+        foreach (Component c in scene.components) {
+            call(c, "Awake");
+        }
+        foreach (Component c in scene.components) {
+            call(c, "Start");
+        }
+        return scene;
+    }
+
+    static Type game_type(string name)
+    {
+        return typeof(SceneManagement).Assembly.GetType(name, true);
+    }
+
+    void fill_fields(Component c)
+    {
+        string owner = c.GetType().Name;
+        foreach (FieldInfo f in c.GetType().GetFields(any_instance)) {
+            string key = owner + "." + f.Name;
+            if (inspector_values.ContainsKey(key)) {
+                f.SetValue(c, inspector_values[key]);
+            } else if (!f.IsPublic) {
+                continue;
+            } else if (f.FieldType == typeof(GameObject)) {
+                f.SetValue(c, roots.ContainsKey(f.Name) ? roots[f.Name] : ui_object(key, f.Name));
+            } else if (f.FieldType == typeof(List<GameObject>)) {
+                List<GameObject> list = new List<GameObject>();
+                int count = list_sizes.ContainsKey(key) ? list_sizes[key] : 0;
+                for (int i = 0; i < count; i++) {
+                    list.Add(ui_object(key + "[" + i + "]", f.Name));
+                }
+                f.SetValue(c, list);
+            } else if (f.FieldType == typeof(Sprite) && f.GetValue(c) == null) {
+                f.SetValue(c, new Sprite(f.Name));
+            } else if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) {
+                f.SetValue(c, new AudioClip(f.Name));
+            }
+        }
+    }
+
+    // A UI object of the scene: text, image and size, and a camera or particles where it is one.
+    GameObject ui_object(string key, string fieldname)
+    {
+        GameObject go = new GameObject(key);
+        go.AddComponent<Text>();
+        go.AddComponent<Image>();
+        go.GetComponent<RectTransform>().sizeDelta = new Vector2(1000f, 700f);
+        if (fieldname.Contains("Camera")) {
+            go.AddComponent<Camera>();
+        }
+        if (fieldname.StartsWith("Particles")) {
+            go.AddComponent<ParticleSystem>();
+        }
+        objects.Add(go);
+        return go;
+    }
+
+    static object call(object target, string method, params object[] args)
+    {
+        MethodInfo m = target.GetType().GetMethod(method, any_instance, null, arg_types(args), null);
+        if (m == null) {
+            return null;
+        }
+        return m.Invoke(target, args);
+    }
+
+    static Type[] arg_types(object[] args)
+    {
+        Type[] types = new Type[args.Length];
+        for (int i = 0; i < args.Length; i++) {
+            types[i] = args[i].GetType();
+        }
+        return types;
+    }
+
+    public T get<T>() where T : Component
+    {
+        foreach (Component c in components) {
+            if (c is T found) {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    public Component get(string typename)
+    {
+        foreach (Component c in components) {
+            if (c.GetType().Name.Equals(typename)) {
+                return c;
+            }
+        }
+        return null;
+    }
+
+    // One line of the host's command language; what it prints goes to the console.
+    public void run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) {
+            return;
+        }
+        switch (words[0]) {
+            case "click":
+                click(words);
+                break;
+            case "tap":
+                tap(int.Parse(words[1]), int.Parse(words[2]));
+                break;
+            case "wait":
+                wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                show();
+                break;
+            case "seed":
+                UnityEngine.Random.InitState(int.Parse(words[1]));
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0] + " (click, tap, wait, show, seed)");
+                break;
+        }
+    }
+
+    void click(string[] words)
+    {
+        string[] target = words.Length > 1 ? words[1].Split('.') : new string[0];
+        Component c = target.Length == 2 ? get(target[0]) : null;
+        if (c == null) {
+            Console.WriteLine("no such button: " + (words.Length > 1 ? words[1] : string.Empty));
+            return;
+        }
+        object[] args = words.Length > 2 ? new object[] { int.Parse(words[2]) } : new object[0];
+        MethodInfo m = c.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public, null, arg_types(args), null);
+        if (m == null) {
+            Console.WriteLine("no such button: " + words[1]);
+            return;
+        }
+        object result = m.Invoke(c, args);
+        if (m.ReturnType != typeof(void)) {
+            Console.WriteLine("-> " + result);
+        }
+    }
+
+    void tap(int x, int y)
+    {
+        Component world = get("WorldInput");
+        if (world == null) {
+            Console.WriteLine("no map in this scene");
+            return;
+        }
+        Input.mousePosition = Tile.MapToScreenPosition(new Int2(x, y));
+        call(world, "landscape_click");
+    }
+
+    public void wait(float seconds)
+    {
+        const float frame = 1f / 30f;
+        for (float passed = 0f; passed < seconds; passed += frame) {
+            Time.Advance(frame);
+            foreach (Component c in components) {
+                if (c.gameObject.activeSelf && (!(c is Behaviour) || ((Behaviour)c).enabled)) {
+                    call(c, "Update");
+                }
+            }
+        }
+    }
+
+    public void show()
+    {
+        foreach (GameObject go in objects) {
+            if (!go.activeSelf) {
+                continue;
+            }
+            Text text = go.GetComponent<Text>();
+            if (text != null && !string.IsNullOrEmpty(text.text)) {
+                Console.WriteLine(go.name + ": " + text.text);
+            } else if (go.name.EndsWith("Panel")) {
+                Console.WriteLine(go.name + " (open)");
+            } else if (go.name.EndsWith("Btn")) {
+                Console.WriteLine(go.name + " (shown)");
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class created_rdm_mapClass {
+	public int start_x;
+	public int start_y;
+	public Dictionary<string, List<List<int>>> tiledata = new Dictionary<string, List<List<int>>>(); //layer name to columns of encoded cells (1000000 + set*1000 + tile, -1 is empty)
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: Screen, the size in pixels of the window the game is drawn in.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width = 1024;
+        public static int height = 768;
+    }
+}
