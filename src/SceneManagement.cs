@@ -3,6 +3,12 @@ using System.Collections.Generic;
 
 public class SceneManagement : MonoBehaviour {
 	public GameObject DM;
+	public string key_state = "*** safety"; //which view the keyboard keys act in
+	public bool avoid_visual_flipping;
+	Dictionary<string, bool> active_keys = new Dictionary<string, bool>();
+	string next_key_state = string.Empty;
+	float next_key_state_time;
+	const float slow_key_delay = 0.3f;
 
 	// The game's start: every component is initiated once, in the order they depend on each other.
 	void Start () {
@@ -11,5 +17,32 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<MonsterReferencer>().initiate_my_stuff();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
+	}
+
+	void Update () {
+		if (next_key_state.Equals(string.Empty) == false && Time.time >= next_key_state_time) {
+			key_state = next_key_state;
+			next_key_state = string.Empty;
+		}
+	}
+
+	public void change_key_state(string newstate) {
+		next_key_state = string.Empty;
+		key_state = newstate;
+	}
+
+	// The keys stay dead for a moment, so a key press that changed the view does not act again in the new one.
+	public void slow_change_key_state(string newstate) {
+		key_state = "*** transition";
+		next_key_state = newstate;
+		next_key_state_time = Time.time + slow_key_delay;
+	}
+
+	public void set_safety_key_state() {
+		change_key_state("*** safety");
+	}
+
+	public void change_key_active(string keyname, bool active) {
+		active_keys[keyname] = active;
 	}
 }
