@@ -13,13 +13,16 @@ public class Scene
 
     // The root objects and the components each carries, in the order Unity would start them.
     static readonly string[][] layout = {
-        new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder" },
-        new[] { "SceneMgr", "SceneManagement", "CreditsHandler", "HelpHandler" },
+        new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder", "SaveLoadScript", "ItemReferencer",
+            "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata" },
+        new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler" },
     };
 
     // How many objects the scene gives a List<GameObject> field: the highest index the code uses.
     static readonly Dictionary<string, int> list_sizes = new Dictionary<string, int> {
         { "HelpHandler.HelpPages", 75 },
+        { "ImageReferencer.item_pics", 20 }, { "ImageReferencer.spell_pics", 67 }, { "ImageReferencer.skill_pics", 69 },
+        { "ImageReferencer.spellbook_pics", 9 }, { "ImageReferencer.playerclass_pics", 88 },
     };
 
     // Values typed into the Inspector.
@@ -60,7 +63,7 @@ public class Scene
 
     static Type game_type(string name)
     {
-        return typeof(SceneManagement).Assembly.GetType(name, true);
+        return typeof(SceneManagement).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name, true);
     }
 
     void fill_fields(Component c)
@@ -76,9 +79,14 @@ public class Scene
                 f.SetValue(c, roots.ContainsKey(f.Name) ? roots[f.Name] : ui_object(key, f.Name));
             } else if (f.FieldType == typeof(List<GameObject>)) {
                 List<GameObject> list = new List<GameObject>();
-                int count = list_sizes.ContainsKey(key) ? list_sizes[key] : 0;
-                for (int i = 0; i < count; i++) {
+                for (int i = 0; i < list_size(key); i++) {
                     list.Add(ui_object(key + "[" + i + "]", f.Name));
+                }
+                f.SetValue(c, list);
+            } else if (f.FieldType == typeof(List<Sprite>)) {
+                List<Sprite> list = new List<Sprite>();
+                for (int i = 0; i < list_size(key); i++) {
+                    list.Add(new Sprite(f.Name + "[" + i + "]"));
                 }
                 f.SetValue(c, list);
             } else if (f.FieldType == typeof(Sprite) && f.GetValue(c) == null) {
@@ -87,6 +95,11 @@ public class Scene
                 f.SetValue(c, new AudioClip(f.Name));
             }
         }
+    }
+
+    static int list_size(string key)
+    {
+        return list_sizes.ContainsKey(key) ? list_sizes[key] : 0;
     }
 
     // A UI object of the scene: text, image and size, and a camera or particles where it is one.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ImageReferencer : MonoBehaviour {
+public partial class ImageReferencer : MonoBehaviour {
 	public Sprite medium_button;
 	public Sprite medium_button_hd;
 	public Sprite big_button;

@@ -15,6 +15,15 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<ImageReferencer>().initiate_my_stuff();
 		DM.GetComponent<WikiManager>().initiate_my_stuff();
 		DM.GetComponent<MonsterReferencer>().initiate_my_stuff();
+		DM.GetComponent<ItemReferencer>().initiate_my_stuff();
+		DM.GetComponent<ItemCreator>().initiate_my_stuff();
+		DM.GetComponent<InsigniaCreator>().initiate_my_stuff();
+		DM.GetComponent<SkillReferencer>().initiate_my_stuff();
+		DM.GetComponent<SpellReferencer>().initiate_my_stuff();
+		DM.GetComponent<WeaponactionsReferencer>().initiate_my_stuff();
+		DM.GetComponent<NameReferencer>().initiate_my_stuff();
+		DM.GetComponent<Gamedata>().initiate_my_stuff();
+		DM.GetComponent<Gamedata>().new_game();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
 	}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class PopupManager : MonoBehaviour {
+}
