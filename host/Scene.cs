@@ -14,7 +14,8 @@ public class Scene
     // The root objects and the components each carries, in the order Unity would start them.
     static readonly string[][] layout = {
         new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder", "SaveLoadScript", "ItemReferencer",
-            "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata" },
+            "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata",
+            "MapData", "TileParameters", "NPCReferencer", "QuestReferencer" },
         new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler" },
     };
 

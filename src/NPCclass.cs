@@ -5,6 +5,14 @@ using anon;
 public class NPCclass {
 	public string displayname;
 	public shopstats shop; //null when the NPC keeps no shop
+	public int mapid;
+	public int npcid; //its trigger on the NPC layer of its map
+	public int posx;
+	public int posy;
+	public int pic; //tile of the NPC set
+	public string appearance_if_never_spoken_to;
+	public string greeting;
+	public List<int> quests_opened_on_talk = new List<int>();
 
 	public class shopstats {
 		public bool prohibit_sell; //the owner does not buy items

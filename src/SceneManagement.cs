@@ -24,6 +24,10 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<NameReferencer>().initiate_my_stuff();
 		DM.GetComponent<Gamedata>().initiate_my_stuff();
 		DM.GetComponent<Gamedata>().new_game();
+		DM.GetComponent<TileParameters>().initiate_my_stuff();
+		DM.GetComponent<MapData>().initiate_my_stuff();
+		DM.GetComponent<NPCReferencer>().initiate_my_stuff();
+		DM.GetComponent<QuestReferencer>().initiate_my_stuff();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
 	}
