@@ -27,4 +27,13 @@ public class baseitemclass {
 		AC_pierce = acpierce;
 		AC_bludg = acbludg;
 	}
+
+	public int req_STR; //strength needed to equip the item
+	public int req_DEX; //dexterity needed to equip the item
+
+	public baseitemclass(string name, string iclass, string sub, int val, int pic, int dmin, int dmax, int range, int acslice, int acpierce, int acbludg, int reqstr, int reqdex)
+		: this(name, iclass, sub, val, pic, dmin, dmax, range, acslice, acpierce, acbludg) {
+		req_STR = reqstr;
+		req_DEX = reqdex;
+	}
 }
