@@ -14,8 +14,11 @@ public class Scene
     // The root objects and the components each carries, in the order Unity would start them.
     static readonly string[][] layout = {
         new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder", "SaveLoadScript", "ItemReferencer",
-            "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata" },
-        new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler" },
+            "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata",
+            "MapData", "NPCReferencer" },
+        new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler", "InventoryScreenHandler" },
+        new[] { "World" },
+        new[] { "Fight" },
     };
 
     // How many objects the scene gives a List<GameObject> field: the highest index the code uses.
@@ -23,6 +26,16 @@ public class Scene
         { "HelpHandler.HelpPages", 75 },
         { "ImageReferencer.item_pics", 20 }, { "ImageReferencer.spell_pics", 67 }, { "ImageReferencer.skill_pics", 69 },
         { "ImageReferencer.spellbook_pics", 9 }, { "ImageReferencer.playerclass_pics", 88 },
+        { "InventoryScreenHandler.playerpics", 6 }, { "InventoryScreenHandler.playeroverlaypics", 6 },
+        { "InventoryScreenHandler.invstash_slot_pics", 16 }, { "InventoryScreenHandler.invstash_frame_pics", 16 },
+        { "InventoryScreenHandler.SpellBooks", 9 }, { "InventoryScreenHandler.equipmentslot_pics", 12 },
+        { "InventoryScreenHandler.equipmentslot_blankpics", 12 }, { "InventoryScreenHandler.shopslot_pics", 8 },
+        { "InventoryScreenHandler.lootslot_pics", 12 }, { "InventoryScreenHandler.SpellSkillslot_image", 8 },
+        { "InventoryScreenHandler.SpellSkillslot_text", 8 }, { "InventoryScreenHandler.WeaponActionPanels", 8 },
+        { "InventoryScreenHandler.WeaponActionTickedImages", 8 }, { "InventoryScreenHandler.WeaponActionChoiceBtns", 8 },
+        { "InventoryScreenHandler.WeaponActionRedcrossImages", 8 }, { "InventoryScreenHandler.CompareResultPanels", 10 },
+        { "InventoryScreenHandler.CompareLeftPlusses", 10 }, { "InventoryScreenHandler.CompareRightPlusses", 10 },
+        { "InventoryScreenHandler.CompareEquals", 10 },
     };
 
     // Values typed into the Inspector.
@@ -194,7 +207,12 @@ public class Scene
             Console.WriteLine("no such button: " + (words.Length > 1 ? words[1] : string.Empty));
             return;
         }
-        object[] args = words.Length > 2 ? new object[] { int.Parse(words[2]) } : new object[0];
+        // the arguments a button or a calling script passes: ints, and true or false
+        object[] args = new object[Math.Max(0, words.Length - 2)];
+        for (int i = 0; i < args.Length; i++) {
+            bool flag;
+            args[i] = bool.TryParse(words[i + 2], out flag) ? (object)flag : int.Parse(words[i + 2]);
+        }
         MethodInfo m = c.GetType().GetMethod(target[1], BindingFlags.Instance | BindingFlags.Public, null, arg_types(args), null);
         if (m == null) {
             Console.WriteLine("no such button: " + words[1]);
@@ -243,6 +261,9 @@ public class Scene
                 Console.WriteLine(go.name + " (open)");
             } else if (go.name.EndsWith("Btn")) {
                 Console.WriteLine(go.name + " (shown)");
+            } else if (go.GetComponent<Image>() != null && (go.GetComponent<Image>().sprite != null || go.GetComponent<Image>().color != Color.white)) {
+                Image image = go.GetComponent<Image>();
+                Console.WriteLine(go.name + ":" + (image.sprite != null ? " [" + image.sprite.name + "]" : string.Empty) + (image.color != Color.white ? " " + image.color : string.Empty));
             }
         }
     }

@@ -26,6 +26,8 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<Gamedata>().new_game();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
+		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
+		InventoryCanvas.SetActive(false);
 	}
 
 	void Update () {
@@ -53,5 +55,28 @@ public class SceneManagement : MonoBehaviour {
 
 	public void change_key_active(string keyname, bool active) {
 		active_keys[keyname] = active;
+	}
+
+	public GameObject World; //root of the world view
+	public GameObject Fight; //root of the fight view
+	public GameObject InventoryCanvas;
+
+	// Opens the inventory over the world or the fight; return_from_inventory goes back to the view it came from.
+	public void go_to_inventory(bool shop_here, bool loot_here, bool was_I_in_fight) {
+		World.SetActive(false);
+		Fight.SetActive(false);
+		InventoryCanvas.SetActive(true);
+		GetComponent<InventoryScreenHandler>().change_player_and_initiate_stats_view(0, shop_here, loot_here, false, was_I_in_fight);
+	}
+
+	public void return_from_inventory() {
+		InventoryCanvas.SetActive(false);
+		if (GetComponent<InventoryScreenHandler>().am_I_in_fight) {
+			Fight.SetActive(true);
+			slow_change_key_state("fightturn view");
+		} else {
+			World.SetActive(true);
+			slow_change_key_state("walk view");
+		}
 	}
 }
