@@ -16,6 +16,8 @@ public class Scene
         new[] { "DM", "ImageReferencer", "WikiManager", "MonsterReferencer", "DgnBuilder", "SaveLoadScript", "ItemReferencer",
             "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata" },
         new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler" },
+        new[] { "World" },
+        new[] { "Fight", "FightSceneManagement", "FightCalculator", "FightspellCalculator", "QuickactionScript", "TurnCode", "ArenaManager", "FightVisualiser" },
     };
 
     // How many objects the scene gives a List<GameObject> field: the highest index the code uses.
@@ -23,6 +25,9 @@ public class Scene
         { "HelpHandler.HelpPages", 75 },
         { "ImageReferencer.item_pics", 20 }, { "ImageReferencer.spell_pics", 67 }, { "ImageReferencer.skill_pics", 69 },
         { "ImageReferencer.spellbook_pics", 9 }, { "ImageReferencer.playerclass_pics", 88 },
+        { "FightSceneManagement.QuickActionBtns", 8 }, { "FightSceneManagement.PlayerTexts", 6 },
+        { "FightSceneManagement.PlayerTargetBtns", 6 }, { "FightSceneManagement.FightSpellLabels", 8 },
+        { "FightSceneManagement.overlay_highlight", 6 },
     };
 
     // Values typed into the Inspector.

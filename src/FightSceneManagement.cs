@@ -125,9 +125,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 20://resistfire
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resfire_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resfire_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the fire resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the fire resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -158,9 +158,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 23://resist evil
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resevil_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resevil_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the evil and lifedrain resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the evil and lifedrain resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -172,9 +172,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 25://resist cold (freeze & frost also is under this protection)
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_rescold_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_rescold_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the cold and frost effect resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the cold and frost effect resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -187,9 +187,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 29://resist poison
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_respoison_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_respoison_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the poison resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the poison resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -198,9 +198,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 33://resist magic (because of area damage)
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resmagic_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_resmagic_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the magic resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the magic resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -229,9 +229,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 40://resist lightning (because of area damage)
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_reselec_spell (playeraborting, 0, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_reselec_spell (pl_acting_on_qa, 0, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " boosts the lightning resistance of the party!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " boosts the lightning resistance of the party!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();
@@ -309,10 +309,10 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				case 53://TIME SHIFT
 					set_safety_state ();
 					abortbutton_showing = false;
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_slow_spell (playeraborting, -1, aborting_level, true));
-					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_haste_spell (playeraborting, -1, aborting_level, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_slow_spell (pl_acting_on_qa, -1, level_on_qa, true));
+					calculator.active_fightspells.Add (QA_script.specify_fightspell_from_haste_spell (pl_acting_on_qa, -1, level_on_qa, true));
 					update_fightspelldisplay ();
-					show_message_short_retainer (players [playeraborting].playername + " casts TIME SHIFT!");
+					show_message_short_retainer (players [pl_acting_on_qa].playername + " casts TIME SHIFT!");
 					calculator.record_spelluse_and_record_potential_gain (pl_acting_on_qa, spellid_on_qa);
 					Music_mgr.play_spell_sound ("blessing");
 					turncode.fightturn ();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using SpriteTile;
 
 public class SceneManagement : MonoBehaviour {
 	public GameObject DM;
@@ -26,6 +27,8 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<Gamedata>().new_game();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
+		Fight.GetComponent<FightSceneManagement>().initiate_my_stuff();
+		Fight.SetActive(false);
 	}
 
 	void Update () {
@@ -53,5 +56,22 @@ public class SceneManagement : MonoBehaviour {
 
 	public void change_key_active(string keyname, bool active) {
 		active_keys[keyname] = active;
+	}
+
+	public GameObject Fight;
+	public GameObject World;
+
+	// From the world into a fight with the monster groups it hands over (see FightSceneManagement.start_fight).
+	public void go_to_fight_scene(List<int> mgrouptype_indices, List<int> spawner_origins, bool sp_regen, List<int> obstacle_chances, Int2 floor_tile, Int2 feature_tile, Int2 location_tile) {
+		World.SetActive(false);
+		Fight.SetActive(true);
+		Fight.GetComponent<FightSceneManagement>().start_fight(mgrouptype_indices, spawner_origins, sp_regen, obstacle_chances, floor_tile, feature_tile, location_tile);
+	}
+
+	// A lost fight: back to the world, whose death handling takes over.
+	public void return_from_lost_fight() {
+		Fight.SetActive(false);
+		World.SetActive(true);
+		change_key_state("world view");
 	}
 }
