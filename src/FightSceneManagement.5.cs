@@ -66,6 +66,10 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		bool dead = tfd.status.Equals("dead");
 		int amount = 0;
 		string message = string.Empty;
+		if (dead && aborting_skillspellnumber != 6) {
+			show_message_short_retainer(tname + " is dead.");
+			return;
+		}
 		switch (aborting_type.Equals("spell") ? aborting_skillspellnumber : -1) {
 		case 1://REPLENISH
 			amount = 4 + 4 * lvl + Random.Range(0, 4);
@@ -114,10 +118,6 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		default:
 			Debug.LogWarning("no player target effect for " + aborting_type + " " + aborting_skillspellnumber);
 			abort_Btn_clicked();
-			return;
-		}
-		if (dead && aborting_skillspellnumber != 6) {
-			show_message_short_retainer(tname + " is dead.");
 			return;
 		}
 		if (amount > 0) {

@@ -250,4 +250,45 @@ public class FightTests
         Assert.Contains("LogError: trying to remove a non-existant fightspell with index 5", log);
         Assert.Single(f.calculator.active_fightspells);
     }
+
+    [Fact]
+    public void a_whole_fight_ends_in_victory_or_defeat()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 2);
+        Partyclass party = scene.get<Gamedata>().party_data;
+        turn_of(f, 5);
+        f.move_player_to(5, 6, 4);
+        int[,] near = { { 7, 4 }, { 8, 4 }, { 6, 5 }, { 6, 3 }, { 7, 5 }, { 7, 3 } };
+        int xp = 0;
+        for (int m = 0; m < f.calculator.all_monsters.Count; m++) {
+            f.move_monster_to(m, near[m, 0], near[m, 1]);
+            f.calculator.all_monsters[m].hp = 1;
+            xp += f.calculator.all_monsters[m].mc.exp;
+        }
+        f.act_on_quickactionclick(3); //TREMOR
+        Assert.Equal("victory", f.fightoutcome);
+        Assert.Equal(1000 - xp / 6, f.players[0].plexpfornextlevel);
+        Assert.True(party.partygold >= 160);
+        Assert.Contains(43, party.knownspells);
+
+        scene = Scene.build();
+        f = fight(scene, 0);
+        for (int i = 0; i < 5; i++) {
+            f.process_playerdeath(i);
+        }
+        f.players[5].plhp = 1;
+        f.move_monster_to(0, 3, 5);
+        f.move_monster_to(1, 2, 4);
+        for (int n = 0; n < 10 && f.fightoutcome.Equals(string.Empty); n++) {
+            f.players[5].plsp = 14;
+            turn_of(f, 5);
+            f.act_on_quickactionclick(1);
+        }
+        Assert.Equal("defeat", f.fightoutcome);
+        Assert.EndsWith("killing him.", f.fightmessages[f.fightmessages.Count - 2]);
+        Assert.Equal("The whole party has fallen.", f.fightmessages[f.fightmessages.Count - 1]);
+        Assert.False(scene.roots["Fight"].activeSelf);
+        Assert.True(scene.roots["World"].activeSelf);
+    }
 }
