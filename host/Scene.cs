@@ -18,7 +18,7 @@ public class Scene
             "MapData", "NPCReferencer" },
         new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler", "InventoryScreenHandler" },
         new[] { "World" },
-        new[] { "Fight" },
+        new[] { "Fight", "FightSceneManagement", "FightCalculator", "FightspellCalculator", "QuickactionScript", "TurnCode", "ArenaManager", "FightVisualiser" },
     };
 
     // How many objects the scene gives a List<GameObject> field: the highest index the code uses.
@@ -36,6 +36,9 @@ public class Scene
         { "InventoryScreenHandler.WeaponActionRedcrossImages", 8 }, { "InventoryScreenHandler.CompareResultPanels", 10 },
         { "InventoryScreenHandler.CompareLeftPlusses", 10 }, { "InventoryScreenHandler.CompareRightPlusses", 10 },
         { "InventoryScreenHandler.CompareEquals", 10 },
+        { "FightSceneManagement.QuickActionBtns", 8 }, { "FightSceneManagement.PlayerTexts", 6 },
+        { "FightSceneManagement.PlayerTargetBtns", 6 }, { "FightSceneManagement.FightSpellLabels", 8 },
+        { "FightSceneManagement.overlay_highlight", 6 },
     };
 
     // Values typed into the Inspector.
