@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using SpriteTile;
 
 public class SceneManagement : MonoBehaviour {
 	public GameObject DM;
@@ -30,6 +31,10 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<QuestReferencer>().initiate_my_stuff();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
+		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
+		InventoryCanvas.SetActive(false);
+		Fight.GetComponent<FightSceneManagement>().initiate_my_stuff();
+		Fight.SetActive(false);
 	}
 
 	void Update () {
@@ -57,5 +62,42 @@ public class SceneManagement : MonoBehaviour {
 
 	public void change_key_active(string keyname, bool active) {
 		active_keys[keyname] = active;
+	}
+
+	public GameObject World; //root of the world view
+	public GameObject Fight; //root of the fight view
+	public GameObject InventoryCanvas;
+
+	// Opens the inventory over the world or the fight; return_from_inventory goes back to the view it came from.
+	public void go_to_inventory(bool shop_here, bool loot_here, bool was_I_in_fight) {
+		World.SetActive(false);
+		Fight.SetActive(false);
+		InventoryCanvas.SetActive(true);
+		GetComponent<InventoryScreenHandler>().change_player_and_initiate_stats_view(0, shop_here, loot_here, false, was_I_in_fight);
+	}
+
+	public void return_from_inventory() {
+		InventoryCanvas.SetActive(false);
+		if (GetComponent<InventoryScreenHandler>().am_I_in_fight) {
+			Fight.SetActive(true);
+			slow_change_key_state("fightturn view");
+		} else {
+			World.SetActive(true);
+			slow_change_key_state("walk view");
+		}
+	}
+
+	// From the world into a fight with the monster groups it hands over (see FightSceneManagement.start_fight).
+	public void go_to_fight_scene(List<int> mgrouptype_indices, List<int> spawner_origins, bool sp_regen, List<int> obstacle_chances, Int2 floor_tile, Int2 feature_tile, Int2 location_tile) {
+		World.SetActive(false);
+		Fight.SetActive(true);
+		Fight.GetComponent<FightSceneManagement>().start_fight(mgrouptype_indices, spawner_origins, sp_regen, obstacle_chances, floor_tile, feature_tile, location_tile);
+	}
+
+	// A lost fight: back to the world, whose death handling takes over.
+	public void return_from_lost_fight() {
+		Fight.SetActive(false);
+		World.SetActive(true);
+		change_key_state("walk view");
 	}
 }
