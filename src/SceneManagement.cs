@@ -29,6 +29,8 @@ public class SceneManagement : MonoBehaviour {
 		GetComponent<HelpHandler>().initiate_my_stuff();
 		Fight.GetComponent<FightSceneManagement>().initiate_my_stuff();
 		Fight.SetActive(false);
+		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
+		InventoryCanvas.SetActive(false);
 	}
 
 	void Update () {
@@ -58,8 +60,28 @@ public class SceneManagement : MonoBehaviour {
 		active_keys[keyname] = active;
 	}
 
-	public GameObject Fight;
-	public GameObject World;
+	public GameObject World; //root of the world view
+	public GameObject Fight; //root of the fight view
+	public GameObject InventoryCanvas;
+
+	// Opens the inventory over the world or the fight; return_from_inventory goes back to the view it came from.
+	public void go_to_inventory(bool shop_here, bool loot_here, bool was_I_in_fight) {
+		World.SetActive(false);
+		Fight.SetActive(false);
+		InventoryCanvas.SetActive(true);
+		GetComponent<InventoryScreenHandler>().change_player_and_initiate_stats_view(0, shop_here, loot_here, false, was_I_in_fight);
+	}
+
+	public void return_from_inventory() {
+		InventoryCanvas.SetActive(false);
+		if (GetComponent<InventoryScreenHandler>().am_I_in_fight) {
+			Fight.SetActive(true);
+			slow_change_key_state("fightturn view");
+		} else {
+			World.SetActive(true);
+			slow_change_key_state("walk view");
+		}
+	}
 
 	// From the world into a fight with the monster groups it hands over (see FightSceneManagement.start_fight).
 	public void go_to_fight_scene(List<int> mgrouptype_indices, List<int> spawner_origins, bool sp_regen, List<int> obstacle_chances, Int2 floor_tile, Int2 feature_tile, Int2 location_tile) {
@@ -72,6 +94,6 @@ public class SceneManagement : MonoBehaviour {
 	public void return_from_lost_fight() {
 		Fight.SetActive(false);
 		World.SetActive(true);
-		change_key_state("world view");
+		slow_change_key_state("walk view");
 	}
 }
