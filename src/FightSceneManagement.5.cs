@@ -264,6 +264,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		party.partygold += gold;
 		calculator.active_fightspells.Clear();
 		show_message_short_retainer("Victory! Each standing player gains " + share + " XP. The party finds " + gold + " gold and " + loot.Count + " items.");
+		SceneMgr.GetComponent<InventoryScreenHandler>().hand_over_loot(loot, gold, new List<Int2>());
+		SceneMgr.GetComponent<SceneManagement>().go_to_inventory(false, true, false);
 	}
 
 	// One hit on a monster by a player (actor 0-5) or an ally (6+), by the rules damagetoplayer uses; true when it killed.

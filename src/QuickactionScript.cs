@@ -259,7 +259,8 @@ public class QuickactionScript : MonoBehaviour {
 		anon.Itemclass held = p.playerequipment[3];
 		p.playerequipment[3] = p.playerequipment[5];
 		p.playerequipment[5] = held;
-		fsm.DM.GetComponent<Gamedata>().calculate_playerstats(pl, true);
+		Gamedata game_data = fsm.DM.GetComponent<Gamedata>();
+		game_data.calculate_playerstats(pl, !game_data.party_data.what_is_queststatus(60).Equals("open"));
 		if (!forced) {
 			calculator.record_skilluse_and_record_potential_gain(pl, 36);
 		}

@@ -271,6 +271,11 @@ public class FightTests
         Assert.Equal(1000 - xp / 6, f.players[0].plexpfornextlevel);
         Assert.True(party.partygold >= 160);
         Assert.Contains(43, party.knownspells);
+        InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
+        Assert.Equal(party.partygold - 150, inv.lootgoldgain);
+        Assert.NotNull(inv.lootitems);
+        Assert.True(scene.get<SceneManagement>().InventoryCanvas.activeSelf);
+        Assert.False(scene.roots["Fight"].activeSelf);
 
         scene = Scene.build();
         f = fight(scene, 0);
