@@ -27,10 +27,10 @@ public class SceneManagement : MonoBehaviour {
 		DM.GetComponent<Gamedata>().new_game();
 		GetComponent<CreditsHandler>().initiate_my_stuff();
 		GetComponent<HelpHandler>().initiate_my_stuff();
-		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
-		InventoryCanvas.SetActive(false);
 		Fight.GetComponent<FightSceneManagement>().initiate_my_stuff();
 		Fight.SetActive(false);
+		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
+		InventoryCanvas.SetActive(false);
 	}
 
 	void Update () {
@@ -94,6 +94,6 @@ public class SceneManagement : MonoBehaviour {
 	public void return_from_lost_fight() {
 		Fight.SetActive(false);
 		World.SetActive(true);
-		change_key_state("walk view");
+		slow_change_key_state("walk view");
 	}
 }
