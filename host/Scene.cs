@@ -17,7 +17,7 @@ public class Scene
             "ItemCreator", "InsigniaCreator", "SkillReferencer", "SpellReferencer", "WeaponactionsReferencer", "NameReferencer", "Gamedata",
             "MapData", "TileParameters", "NPCReferencer", "QuestReferencer" },
         new[] { "SceneMgr", "SceneManagement", "AudioSource", "PopupManager", "MusicMgr", "CreditsHandler", "HelpHandler", "InventoryScreenHandler" },
-        new[] { "World" },
+        new[] { "World", "WorldInput", "LineOfSight", "WorldFunctions" },
         new[] { "Fight", "FightSceneManagement", "FightCalculator", "FightspellCalculator", "QuickactionScript", "TurnCode", "ArenaManager", "FightVisualiser" },
     };
 
@@ -36,6 +36,9 @@ public class Scene
         { "InventoryScreenHandler.WeaponActionRedcrossImages", 8 }, { "InventoryScreenHandler.CompareResultPanels", 10 },
         { "InventoryScreenHandler.CompareLeftPlusses", 10 }, { "InventoryScreenHandler.CompareRightPlusses", 10 },
         { "InventoryScreenHandler.CompareEquals", 10 },
+        { "WorldInput.DirBtns", 4 }, { "WorldInput.MultiBtns", 9 }, { "WorldInput.FightLabels", 4 },
+        { "WorldInput.RestChoiceBtns", 6 }, { "WorldInput.RestChoiceTexts", 6 }, { "WorldInput.RestChoiceTickmarks", 6 },
+        { "WorldInput.RestChoiceRedCrosses", 6 }, { "WorldFunctions.HPSPTexts", 6 },
         { "FightSceneManagement.QuickActionBtns", 8 }, { "FightSceneManagement.PlayerTexts", 6 },
         { "FightSceneManagement.PlayerTargetBtns", 6 }, { "FightSceneManagement.FightSpellLabels", 8 },
         { "FightSceneManagement.overlay_highlight", 6 },
@@ -47,7 +50,31 @@ public class Scene
         { "DgnBuilder.min_tileid", 0 }, { "DgnBuilder.max_tileid", 255 },
     };
 
+    // The scene's hierarchy below the roots: a UI object sits in its component's root, or in the panel named here.
+    static readonly Dictionary<string, string> parents = new Dictionary<string, string> {
+        { "WorldInput.RestingChoicePanel", "WorldInput.RestingPanel" }, { "WorldInput.RestingProgressPanel", "WorldInput.RestingPanel" },
+        { "WorldInput.RestChoiceBtns", "WorldInput.RestingChoicePanel" }, { "WorldInput.RestChoiceTexts", "WorldInput.RestingChoicePanel" },
+        { "WorldInput.RestChoiceTickmarks", "WorldInput.RestingChoicePanel" }, { "WorldInput.RestChoiceRedCrosses", "WorldInput.RestingChoicePanel" },
+        { "WorldInput.RestingProgressLabel", "WorldInput.RestingProgressPanel" }, { "WorldInput.RestingGoalLabel", "WorldInput.RestingProgressPanel" },
+        { "WorldInput.LoadingPopupHintLabel", "WorldInput.LoadingPopupPanel" }, { "WorldInput.SavingPopupHintLabel", "WorldInput.SavingPopupPanel" },
+        { "WorldInput.RecallingMapPopupHintLabel", "WorldInput.RecallingMapPopupPanel" }, { "WorldInput.FightLabels", "WorldInput.FightPopupPanel" },
+        { "WorldInput.MapNoteText", "WorldInput.MapNotePanel" }, { "WorldInput.TeleportBtnText", "WorldInput.TeleportBtn" },
+        { "WorldInput.AllowSavePanel", "WorldInput.MapOptionsPanel" }, { "WorldInput.AllowLoadPanel", "WorldInput.MapOptionsPanel" },
+        { "WorldInput.WarpChoice_A_Btn", "WorldInput.WarpPanel" }, { "WorldInput.WarpChoice_B_Btn", "WorldInput.WarpPanel" },
+        { "WorldInput.WarpChoice_C_Btn", "WorldInput.WarpPanel" }, { "WorldInput.PowerSourceText", "WorldInput.WarpPanel" },
+        { "WorldInput.PowerAPanel", "WorldInput.WarpPanel" }, { "WorldInput.PowerBPanel", "WorldInput.WarpPanel" }, { "WorldInput.PowerCPanel", "WorldInput.WarpPanel" },
+        { "WorldInput.PowerAMarkLocationText", "WorldInput.PowerAPanel" }, { "WorldInput.PowerAMarkLocationText2", "WorldInput.PowerAPanel" },
+        { "WorldInput.PowerAWarpBtn", "WorldInput.PowerAPanel" }, { "WorldInput.MonumentLocationText", "WorldInput.PowerCPanel" },
+        { "WorldInput.MonumentCounterText", "WorldInput.PowerCPanel" }, { "WorldInput.MonumentWarpBtn", "WorldInput.PowerCPanel" },
+        { "WorldInput.MonumentMinusBtn", "WorldInput.PowerCPanel" }, { "WorldInput.MonumentPlusBtn", "WorldInput.PowerCPanel" },
+        { "WorldFunctions.PowerNodeText", "WorldInput.PowerNodePanel" }, { "PopupManager.MapMoodText", "PopupManager.MapMoodPanel" },
+        { "SceneManagement.NPCNameText", "SceneManagement.NPCDialoguePanel" }, { "SceneManagement.NPCGreetingText", "SceneManagement.NPCDialoguePanel" },
+        { "SceneManagement.NPCShopBtn", "SceneManagement.NPCDialoguePanel" }, { "SceneManagement.CinematicText", "SceneManagement.CinematicPanel" },
+        { "InventoryScreenHandler", "SceneManagement.InventoryCanvas" },
+    };
+
     public readonly Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
+    readonly Dictionary<GameObject, GameObject> parent_of = new Dictionary<GameObject, GameObject>();
     public readonly List<GameObject> objects = new List<GameObject>();
     public readonly List<Component> components = new List<Component>();
 
@@ -68,6 +95,7 @@ public class Scene
         foreach (Component c in scene.components.ToArray()) {
             scene.fill_fields(c);
         }
+        scene.place_in_panels();
         foreach (Component c in scene.components) {
             call(c, "Awake");
         }
@@ -92,11 +120,11 @@ public class Scene
             } else if (!f.IsPublic) {
                 continue;
             } else if (f.FieldType == typeof(GameObject)) {
-                f.SetValue(c, roots.ContainsKey(f.Name) ? roots[f.Name] : ui_object(key, f.Name));
+                f.SetValue(c, roots.ContainsKey(f.Name) ? roots[f.Name] : ui_object(key, f.Name, c.gameObject));
             } else if (f.FieldType == typeof(List<GameObject>)) {
                 List<GameObject> list = new List<GameObject>();
                 for (int i = 0; i < list_size(key); i++) {
-                    list.Add(ui_object(key + "[" + i + "]", f.Name));
+                    list.Add(ui_object(key + "[" + i + "]", f.Name, c.gameObject));
                 }
                 f.SetValue(c, list);
             } else if (f.FieldType == typeof(List<Sprite>)) {
@@ -113,15 +141,45 @@ public class Scene
         }
     }
 
+    void place_in_panels()
+    {
+        Dictionary<string, GameObject> by_name = new Dictionary<string, GameObject>();
+        foreach (GameObject go in objects) {
+            by_name[go.name] = go;
+        }
+        foreach (GameObject go in objects) {
+            string key = go.name.Split('[')[0];
+            if (!parents.ContainsKey(key)) {
+                key = key.Split('.')[0];
+            }
+            if (parents.ContainsKey(key) && by_name.ContainsKey(parents[key]) && by_name[parents[key]] != go) {
+                parent_of[go] = by_name[parents[key]];
+            }
+        }
+    }
+
+    // as Unity's activeInHierarchy: the object and everything above it is active
+    bool active_in_hierarchy(GameObject go)
+    {
+        while (go != null) {
+            if (!go.activeSelf) {
+                return false;
+            }
+            go = parent_of.ContainsKey(go) ? parent_of[go] : null;
+        }
+        return true;
+    }
+
     static int list_size(string key)
     {
         return list_sizes.ContainsKey(key) ? list_sizes[key] : 0;
     }
 
     // A UI object of the scene: text, image and size, and a camera or particles where it is one.
-    GameObject ui_object(string key, string fieldname)
+    GameObject ui_object(string key, string fieldname, GameObject root)
     {
         GameObject go = new GameObject(key);
+        parent_of[go] = root;
         go.AddComponent<Text>();
         go.AddComponent<Image>();
         go.GetComponent<RectTransform>().sizeDelta = new Vector2(1000f, 700f);
@@ -254,7 +312,7 @@ public class Scene
     public void show()
     {
         foreach (GameObject go in objects) {
-            if (!go.activeSelf) {
+            if (!active_in_hierarchy(go)) {
                 continue;
             }
             Text text = go.GetComponent<Text>();

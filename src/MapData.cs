@@ -89,10 +89,10 @@ public class MapData : MonoBehaviour {
 		m.look_quest_to_be_opened[1] = 37;
 		m.look_ids[new Int2(18, 4)] = 11;
 		m.look_ids[new Int2(13, 4)] = 12;
-		m.door_difficulties[2] = 30;
+		m.door_difficulties[2] = 25;
 		m.door_difficulties[3] = -61;
-		m.chest_specifics[1] = new treasureclass(20, 35, new List<string> { "long sword@fine", "copper ring@normal" }, new List<int> { 2 });
-		m.rdmfind_specifics[1] = new treasureclass(30, 12, new List<string> { "dagger@fine" }, new List<int>());
+		m.chest_specifics[1] = new treasureclass(20, 35, new List<string> { "long sword@fine", "copper ring@normal" }, new List<Int2> { new Int2(1, 2) });
+		m.rdmfind_specifics[1] = new treasureclass(30, 12, new List<string> { "dagger@fine" }, new List<Int2>());
 		m.secretpassage_difficulties = new List<int> { 0, 45 };
 		m.usable_tiles.Add(new usabletileclass(5, 8, "You drink from the fountain. Your wounds close.", "The fountain runs dry. It fills again by tomorrow.", true, false, "health refill"));
 		m.usable_tiles.Add(new usabletileclass(7, 3, "The shrine flares up and your mana returns.", "The shrine stays dark. Its power is spent.", false, true, "mana refill"));
@@ -142,7 +142,7 @@ public class MapData : MonoBehaviour {
 		m.maptimescale = 2;
 		m.is_random_map = true;
 		m.fight_obstacle_chances = new List<int> { 0, 25 };
-		m.chest_specifics[1] = new treasureclass(0, 20, new List<string> { "sling@worn" }, new List<int>());
+		m.chest_specifics[1] = new treasureclass(0, 20, new List<string> { "sling@worn" }, new List<Int2>());
 		return m;
 	}
 

@@ -221,4 +221,9 @@ public class Playerclass {
 		}
 		return cycle[Mathf.Abs(classlevel) % cycle.Length];
 	}
+
+	// Geomancers draw mana from the ground itself, so they recover it even where a map blocks it.
+	public bool can_this_player_overcome_manarecoveryblock() {
+		return plclass == 17;
+	}
 }

@@ -35,6 +35,12 @@ public class SceneManagement : MonoBehaviour {
 		Fight.SetActive(false);
 		GetComponent<InventoryScreenHandler>().initiate_my_stuff();
 		InventoryCanvas.SetActive(false);
+		DM.GetComponent<SaveLoadScript>().load_overarching_data();
+		GetComponent<PopupManager>().initiate_my_stuff();
+		NPCDialoguePanel.SetActive(false);
+		CinematicPanel.SetActive(false);
+		World.GetComponent<WorldInput>().initiate_my_stuff();
+		World.GetComponent<WorldInput>().start_new_game();
 	}
 
 	void Update () {
@@ -83,6 +89,7 @@ public class SceneManagement : MonoBehaviour {
 			slow_change_key_state("fightturn view");
 		} else {
 			World.SetActive(true);
+			World.GetComponent<WorldInput>().return_to_map();
 			slow_change_key_state("walk view");
 		}
 	}
@@ -98,6 +105,72 @@ public class SceneManagement : MonoBehaviour {
 	public void return_from_lost_fight() {
 		Fight.SetActive(false);
 		World.SetActive(true);
+		World.GetComponent<WorldInput>().return_after_lost_fight();
 		slow_change_key_state("walk view");
+	}
+
+	// ---- the world's views: NPC dialogue, cinematics, display settings
+	public GameObject NPCDialoguePanel;
+	public GameObject NPCNameText;
+	public GameObject NPCGreetingText;
+	public GameObject NPCShopBtn;
+	public GameObject CinematicPanel;
+	public GameObject CinematicText;
+	public bool force_boring_text; //no growing texts
+	public bool scale_map_performance; //the map view's zoom follows how fast the device drew it
+	public bool show_delay_popup; //tells how long the map view took
+	NPCclass NPC_talking;
+
+	// -1: as fast as the device can
+	public void set_framerate(int fps) {
+		Application.targetFrameRate = fps;
+	}
+
+	// The NPC greets the party and is known from now on; what it teaches opens its quests. A shopkeeper offers its shop.
+	public void go_to_NPCdialogue(int npcid) {
+		Partyclass party = DM.GetComponent<Gamedata>().party_data;
+		NPC_talking = DM.GetComponent<NPCReferencer>().give_NPC(party.currentmap, npcid);
+		if (NPC_talking == null) {
+			World.GetComponent<WorldInput>().return_to_map();
+			return;
+		}
+		party.record_NPC_as_known(party.currentmap, npcid);
+		for (int i = 0; i < NPC_talking.quests_opened_on_talk.Count; i++) {
+			if (party.what_is_queststatus(NPC_talking.quests_opened_on_talk[i]).Equals("unknown")) {
+				party.register_new_quest_and_timestamp(NPC_talking.quests_opened_on_talk[i]);
+			}
+		}
+		NPCNameText.GetComponent<UnityEngine.UI.Text>().text = NPC_talking.displayname.ToUpper();
+		NPCGreetingText.GetComponent<UnityEngine.UI.Text>().text = NPC_talking.greeting;
+		NPCShopBtn.SetActive(NPC_talking.shop != null);
+		NPCDialoguePanel.SetActive(true);
+		change_key_state("NPC view");
+	}
+
+	public void NPCshop_clicked() {
+		if (NPC_talking == null || NPC_talking.shop == null) {
+			Debug.LogError("no shop to open");
+			return;
+		}
+		NPCDialoguePanel.SetActive(false);
+		GetComponent<InventoryScreenHandler>().hand_over_shop(NPC_talking.shop);
+		go_to_inventory(true, false, false);
+	}
+
+	public void leave_NPCdialogue() {
+		NPCDialoguePanel.SetActive(false);
+		World.GetComponent<WorldInput>().return_to_map();
+	}
+
+	public void go_to_Wortasarrival() {
+		CinematicText.GetComponent<UnityEngine.UI.Text>().text = "The stones hum and the world turns white. When your eyes clear, Worta's fires burn before you: you have arrived.";
+		CinematicPanel.SetActive(true);
+		set_safety_key_state();
+	}
+
+	public void end_Wortasarrival() {
+		CinematicPanel.SetActive(false);
+		change_key_state("walk view");
+		World.GetComponent<WorldInput>().teleport_after_cinematic();
 	}
 }
