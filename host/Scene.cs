@@ -60,7 +60,7 @@ public class Scene
         { "WorldInput.RecallingMapPopupHintLabel", "WorldInput.RecallingMapPopupPanel" }, { "WorldInput.FightLabels", "WorldInput.FightPopupPanel" },
         { "WorldInput.MapNoteText", "WorldInput.MapNotePanel" }, { "WorldInput.TeleportBtnText", "WorldInput.TeleportBtn" },
         { "WorldInput.AllowSavePanel", "WorldInput.MapOptionsPanel" }, { "WorldInput.AllowLoadPanel", "WorldInput.MapOptionsPanel" },
-        { "WorldInput.WarpChoice_A_Btn", "WorldInput.WarpPanel" }, { "WorldInput.WarpChoice_B_Btn", "WorldInput.WarpPanel" },
+        { "WorldInput.WarpBtn", "WorldInput.MapOptionsPanel" }, { "WorldInput.WarpPanel", "WorldInput.MapOptionsPanel" }, { "WorldInput.WarpChoice_A_Btn", "WorldInput.WarpPanel" }, { "WorldInput.WarpChoice_B_Btn", "WorldInput.WarpPanel" },
         { "WorldInput.WarpChoice_C_Btn", "WorldInput.WarpPanel" }, { "WorldInput.PowerSourceText", "WorldInput.WarpPanel" },
         { "WorldInput.PowerAPanel", "WorldInput.WarpPanel" }, { "WorldInput.PowerBPanel", "WorldInput.WarpPanel" }, { "WorldInput.PowerCPanel", "WorldInput.WarpPanel" },
         { "WorldInput.PowerAMarkLocationText", "WorldInput.PowerAPanel" }, { "WorldInput.PowerAMarkLocationText2", "WorldInput.PowerAPanel" },

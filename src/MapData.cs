@@ -61,9 +61,9 @@ public class MapData : MonoBehaviour {
 	mapclass initiate_the_vale() {
 		mapclass m = new_map("THE VALE", true, true, 1, 0, 0,
 			"TTTTTTTTTTTTTTTTTTTTTTTT",
-			"T....o..............%%%T",
-			"T...................%>:T",
-			"T...................:::T",
+			"T....o.................T",
+			"T......................T",
+			"T......................T",
 			"T......................T",
 			"T######G###############T",
 			"T,,,,,,,,,,,,,,,,,,,,,,T",
@@ -73,7 +73,7 @@ public class MapData : MonoBehaviour {
 			"T,...........####S##..,T",
 			"T,,,,,,,,,,,,,,,,,,,,,,T",
 			"T,..###K###...........,T",
-			"T,..#_____#..O....O...,T",
+			"T,..#>____#..O....O...,T",
 			"T,..#__M__#...........,T",
 			"T,..#######..R...o..>.,T",
 			"T,,,,,,,,,,,,,,,,,,,,,,T",
@@ -81,7 +81,7 @@ public class MapData : MonoBehaviour {
 		m.fight_obstacle_chances = new List<int> { 20, 10 };
 		m.teleportpoints.Add(new TeleportpointClass(5, 16, false, "TELEPORT", 16, 2, 0));
 		m.teleportpoints.Add(new TeleportpointClass(17, 2, false, "TELEPORT", 6, 16, 0));
-		m.teleportpoints.Add(new TeleportpointClass(21, 15, true, "ENTER", -1, -1, 5));
+		m.teleportpoints.Add(new TeleportpointClass(5, 4, true, "ENTER", -1, -1, 5));
 		m.teleportpoints.Add(new TeleportpointClass(20, 2, false, "ENTER", 86, 112, 2));
 		m.lightsources.Add(new LightsourceClass(5, 8, 3));
 		m.look_ids[new Int2(4, 10)] = 1;
@@ -92,8 +92,8 @@ public class MapData : MonoBehaviour {
 		m.door_difficulties[2] = 25;
 		m.door_difficulties[3] = -61;
 		m.chest_specifics[1] = new treasureclass(20, 35, new List<string> { "long sword@fine", "copper ring@normal" }, new List<Int2> { new Int2(1, 2) });
-		m.rdmfind_specifics[1] = new treasureclass(30, 12, new List<string> { "dagger@fine" }, new List<Int2>());
-		m.secretpassage_difficulties = new List<int> { 0, 45 };
+		m.rdmfind_specifics[1] = new treasureclass(19, 12, new List<string> { "dagger@fine" }, new List<Int2>());
+		m.secretpassage_difficulties = new List<int> { 0, 22 };
 		m.usable_tiles.Add(new usabletileclass(5, 8, "You drink from the fountain. Your wounds close.", "The fountain runs dry. It fills again by tomorrow.", true, false, "health refill"));
 		m.usable_tiles.Add(new usabletileclass(7, 3, "The shrine flares up and your mana returns.", "The shrine stays dark. Its power is spent.", false, true, "mana refill"));
 		m.usable_tiles.Add(new usabletileclass(6, 10, 1));
@@ -115,7 +115,7 @@ public class MapData : MonoBehaviour {
 		gate_reward.quests_that_are_requirements_to_be_completed_but_unrewarded.Add(37);
 		gate_reward.quests_this_rewards.Add(37);
 		m.impacts_on_mapentry.Add(gate_reward);
-		m.monsterspawners.Add(new monsterspawnerclass(14, 15, "rats", 150, 1, 3));
+		m.monsterspawners.Add(new monsterspawnerclass(14, 15, "rats", 40, 1, 3));
 		return m;
 	}
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class TeleportpointClass {
 	public int posx;
 	public int posy;
-	public bool is_dark; //a dark passage: the button reads ENTER instead of the designation
+	public bool is_dark; //a dark passage (a cave, a cellar)
 	public string designation; //what the teleport button reads, like "TELEPORT", "ENTER" or "LEAVE"
 	public int targetx;
 	public int targety;

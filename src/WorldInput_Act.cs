@@ -26,6 +26,12 @@ public partial class WorldInput : MonoBehaviour {
 				notifications_questionmarks_shown.RemoveAt(i);
 			}
 		}
+		// a passage found since the last look lets sight through now
+		if (party.revealed_secrets.Count != secrets_seen_through) {
+			secrets_seen_through = party.revealed_secrets.Count;
+			update_visibility(1);
+			update_lighting();
+		}
 		passively_determine_doorchest_multichoices();
 		mark_actionable(openable_doors, 280);
 		mark_actionable(openable_chests, 280);

@@ -91,6 +91,7 @@ public partial class WorldInput : MonoBehaviour {
 	int messagefont_index;
 	int messagefont_longest;
 	List<Int2> action_marks = new List<Int2>();
+	int secrets_seen_through;
 
 	// the view's state
 	bool accepting_mainBtn_clicks;

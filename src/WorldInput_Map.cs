@@ -39,6 +39,8 @@ public partial class WorldInput : MonoBehaviour {
 		monument_coords[7] = new coords_and_index(18, 3, 0);
 		monument_location_text[7] = "THE VALE, SOUTH-EAST FIELD";
 
+		RestChoiceTexts[4].GetComponent<Text>().text = "REST 15 TURNS";
+		RestChoiceTexts[5].GetComponent<Text>().text = "REST 60 TURNS";
 		option_safety_on = true;
 		zoomed_in = true;
 		TheCamera.GetComponent<Camera>().orthographicSize = what_is_zoomedin_camsize();

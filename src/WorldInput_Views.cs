@@ -101,6 +101,19 @@ public partial class WorldInput : MonoBehaviour {
 		SceneMgr.GetComponent<SceneManagement>().slow_change_key_state("options view");
 	}
 
+	public void AutosaveBtn_clicked() {
+		SaveLoadScript settings = DM.GetComponent<SaveLoadScript>();
+		settings.autosave_eachmap = !settings.autosave_eachmap;
+		settings.save_overarching_data(false);
+		Music_mgr.play_UIbeep_sound();
+		if (settings.autosave_eachmap) {
+			MessageText.GetComponent<Text>().text = "AUTOSAVE ON EACH MAP: ON";
+		} else {
+			MessageText.GetComponent<Text>().text = "AUTOSAVE ON EACH MAP: OFF";
+		}
+		counter_till_message_cleared = 9;
+	}
+
 	public void SaveGameBtn_clicked() {
 		if (!option_safety_on) {
 			Music_mgr.play_fail_sound();

@@ -259,6 +259,10 @@ public partial class WorldInput : MonoBehaviour {
 			DirBtns[i].SetActive(false);
 		}
 		hide_multibuttons();
+		OpenBtn.SetActive(false);
+		TalkBtn.SetActive(false);
+		UseBtn.SetActive(false);
+		TeleportBtn.SetActive(false);
 	}
 
 	public void ZoomBtn_clicked() {
