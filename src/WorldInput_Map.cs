@@ -107,17 +107,20 @@ public partial class WorldInput : MonoBehaviour {
 	}
 
 	void build_and_enter_map() {
-		int mapid = mapstart.mapid;
+		build_map(mapstart.mapid, new Int2(mapstart.xcoord, mapstart.ycoord), mapstart.need_to_delete_monstergroupdata, mapstart.from_load);
+	}
+
+	// The map's layers, its NPCs, info and usable tiles, its quest changes, lighting and sight; the party stands at arrival.
+	void build_map(int mapid, Int2 arrival, bool delete_monstergroups, bool from_load) {
 		if (mapid < 0 || mapid >= map_ref.map_data.Count) {
 			Debug.LogError("not a valid map id to enter: " + mapid);
 			return;
 		}
-		if (mapstart.need_to_delete_monstergroupdata) {
+		if (delete_monstergroups) {
 			clearmonstergroups();
 		}
 		themap = map_ref.map_data[mapid].fresh_copy();
 		current_layers = themap.layers;
-		Int2 arrival = new Int2(mapstart.xcoord, mapstart.ycoord);
 		if (themap.is_random_map) {
 			if (!party.random_dungeons.ContainsKey(mapid)) {
 				Debug.LogWarning("random map " + mapid + " was never made, making it now");
@@ -185,7 +188,7 @@ public partial class WorldInput : MonoBehaviour {
 		w_functions.update_hpspdisplay();
 		set_tileposition(party.posx, party.posy, false);
 		MessageText.GetComponent<Text>().text = string.Empty;
-		if (mapstart.from_load) {
+		if (from_load) {
 			MessageText.GetComponent<Text>().text = "GAME LOADED.";
 			counter_till_message_cleared = 9;
 		}
@@ -227,18 +230,11 @@ public partial class WorldInput : MonoBehaviour {
 		}
 	}
 
-	// Back in the walk view after a dialogue, the inventory or a fight.
+	// Back in the walk view after a dialogue, the inventory or a fight: the fight drew its arena over the map, so the map is built again where the party stands.
 	public void return_to_map() {
-		accepting_mainBtn_clicks = true;
-		LoadingPopupPanel.SetActive(false);
 		FightPopupPanel.SetActive(false);
 		hide_multibuttons();
-		w_functions.draw_party();
-		w_functions.update_hpspdisplay();
-		update_visibility(1);
-		update_lighting();
-		check_for_actionable_tiles(false);
-		SceneMgr.GetComponent<SceneManagement>().change_key_state("walk view");
+		build_map(party.currentmap, new Int2(party.posx, party.posy), false, false);
 	}
 
 	// A lost fight: the party wakes up where it last entered a map, the fallen with 1 HP, everyone a little less experienced.
