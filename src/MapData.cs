@@ -35,6 +35,7 @@ public class MapData : MonoBehaviour {
 		legend['>'] = new int[] { 1002, -1, -1, -1, -1, 3005 }; //way down
 		legend['<'] = new int[] { 1002, -1, -1, -1, -1, 3006 }; //way up
 		legend['o'] = new int[] { 1000, -1, -1, -1, -1, 3007 }; //stone circle
+		legend['P'] = new int[] { 1002, -1, -1, -1, -1, 3008 }; //power node
 
 		map_data = new List<mapclass>();
 		for (int i = 0; i < 77; i++) {
@@ -122,7 +123,7 @@ public class MapData : MonoBehaviour {
 	mapclass initiate_shelter() {
 		mapclass m = new_map("SHELTER", false, false, 1, 80, 108,
 			"##########",
-			"#___I____#",
+			"#___I__P_#",
 			"#________#",
 			"#__<_____#",
 			"#________#",
@@ -132,6 +133,7 @@ public class MapData : MonoBehaviour {
 		m.look_ids[new Int2(84, 112)] = 1;
 		m.look_texts[1] = "ZALAAN WROTE HERE: FIX A PLACE IN YOUR MIND AND YOU CAN RETURN TO IT FROM ANYWHERE.";
 		m.look_quest_to_be_opened[1] = 63;
+		m.usable_tiles.Add(new usabletileclass(87, 112, string.Empty, string.Empty, false, false, "power node"));
 		return m;
 	}
 

@@ -31,6 +31,7 @@ public class TileParameters : MonoBehaviour {
 		add_tile(3, 5, "a way down", false, false);
 		add_tile(3, 6, "a way up", false, false);
 		add_tile(3, 7, "a circle of stones", false, false);
+		add_tile(3, 8, "a power node", true, false);
 	}
 
 	void add_tile(int set, int tile, string description, bool blocks_walking, bool blocks_sight) {

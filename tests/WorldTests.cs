@@ -291,6 +291,10 @@ public class WorldTests
         world.TeleportBtn_clicked();
         scene.wait(0.3f);
         Assert.Equal("SHELTER 86,112", text(world.PlaceText));
+        world.UseBtn_clicked();
+        Assert.StartsWith("THE NODE HUMS.", text(scene.get<WorldFunctions>().PowerNodeText));
+        world.PowerNodeExit_clicked();
+        Assert.False(world.PowerNodePanel.activeSelf);
         string savefile = Path.Combine(Application.persistentDataPath, "savegame.txt");
         Assert.False(File.Exists(savefile));
         world.AutosaveBtn_clicked();
@@ -301,6 +305,14 @@ public class WorldTests
         Assert.Equal("THE VALE 19,2", text(world.PlaceText));
         Assert.Contains("party.currentmap=0", File.ReadAllText(savefile));
         world.AutosaveBtn_clicked();
+        p.queststatus[60] = "open";
+        world.WarpPowerB_go_to_castle();
+        stand(scene, 30, 221);
+        world.TeleportBtn_clicked();
+        Assert.StartsWith("The stones hum", text(scene.get<SceneManagement>().CinematicText));
+        scene.get<SceneManagement>().end_Wortasarrival();
+        scene.wait(0.3f);
+        Assert.Equal("THE VALE 8,6", text(world.PlaceText));
 
         p.record_a_door_being_unlocked(0, 7, 5);
         stand(scene, 5, 4);
