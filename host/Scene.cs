@@ -227,8 +227,13 @@ public class Scene
         }
     }
 
+    // a tap during a fight goes to the fight field, else to the map
     void tap(int x, int y)
     {
+        if (roots["Fight"].activeSelf) {
+            call(get("FightSceneManagement"), "fighttile_clicked", x, y);
+            return;
+        }
         Component world = get("WorldInput");
         if (world == null) {
             Console.WriteLine("no map in this scene");

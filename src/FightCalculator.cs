@@ -280,19 +280,45 @@ public class FightCalculator : MonoBehaviour {
 	public int flanked_monstertargets_next_to_player(int pl) {
 		int n = 0;
 		for (int m = 0; m < all_monsters.Count; m++) {
-			fightunitClass mon = all_monsters[m];
-			if (!mon.status.Equals("alive") || Mathf.Abs(mon.posx - fight_playerdata[pl].posx) + Mathf.Abs(mon.posy - fight_playerdata[pl].posy) != 1) {
-				continue;
-			}
-			for (int i = 0; i < 6 + all_allies.Count; i++) {
-				fightunitClass other = unit_of(i);
-				if (i != pl && other.status.Equals("alive") && Mathf.Abs(mon.posx - other.posx) + Mathf.Abs(mon.posy - other.posy) == 1) {
-					n++;
-					break;
-				}
+			if (is_monster_flanked(m, pl)) {
+				n++;
 			}
 		}
 		return n;
+	}
+
+	public bool is_monster_flanked(int mid, int pl) {
+		fightunitClass mon = all_monsters[mid];
+		if (!mon.status.Equals("alive") || Mathf.Abs(mon.posx - fight_playerdata[pl].posx) + Mathf.Abs(mon.posy - fight_playerdata[pl].posy) != 1) {
+			return false;
+		}
+		for (int i = 0; i < 6 + all_allies.Count; i++) {
+			fightunitClass other = unit_of(i);
+			if (i != pl && other.status.Equals("alive") && Mathf.Abs(mon.posx - other.posx) + Mathf.Abs(mon.posy - other.posy) == 1) {
+				return true;
+			}
+		}
+		return false;
+	}
+
+	// the standing monster on the tile; -1 if none
+	public int monster_at(int x, int y) {
+		for (int m = 0; m < all_monsters.Count; m++) {
+			if (all_monsters[m].status.Equals("alive") && all_monsters[m].posx == x && all_monsters[m].posy == y) {
+				return m;
+			}
+		}
+		return -1;
+	}
+
+	// the living player on the tile; -1 if none
+	public int player_at(int x, int y) {
+		for (int i = 0; i < fight_playerdata.Count; i++) {
+			if (fight_playerdata[i].status.Equals("alive") && fight_playerdata[i].posx == x && fight_playerdata[i].posy == y) {
+				return i;
+			}
+		}
+		return -1;
 	}
 
 	public List<Int2> free_neighbor_tiles_player(int pl) {

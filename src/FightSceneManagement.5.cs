@@ -8,6 +8,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 {
 	List<Int2> marked_tiles = new List<Int2>();
 	public int fight_bonusgold;
+	public string targetmode_showing = string.Empty; //the kind of target a click chooses now: "help" (portraits), "normal" (monsters), or a marked tile
+	public string targetfilter_showing = string.Empty;
 
 	// Which players, monsters or tiles a click can choose now; the chosen kind is shown (portrait buttons or tile marks).
 	public void show_playertargets(bool showing, int pl, string targetmode, int range, string targetfilter, bool ignore_lineofsight, bool mark_range, bool playerportraits) {
@@ -19,7 +21,10 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		for (int i = 0; i < PlayerTargetBtns.Count; i++) {
 			PlayerTargetBtns[i].SetActive(false);
 		}
+		targetmode_showing = playerportraits ? "help" : targetmode;
+		targetfilter_showing = targetfilter;
 		if (!showing) {
+			targetmode_showing = string.Empty;
 			return;
 		}
 		fightunitClass me = calculator.fight_playerdata[pl];
@@ -34,15 +39,21 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			for (int m = 0; m < calculator.all_monsters.Count; m++) {
 				fightunitClass mon = calculator.all_monsters[m];
 				int dist = Mathf.Abs(mon.posx - me.posx) + Mathf.Abs(mon.posy - me.posy);
-				if (mon.status.Equals("alive") && dist <= range && (ignore_lineofsight || dist < 2 || calculator.calc_lineofsightfactor(me.posx, me.posy, mon.posx, mon.posy, false) < 99)) {
+				if (mon.status.Equals("alive") && dist <= range && (ignore_lineofsight || dist < 2 || calculator.calc_lineofsightfactor(me.posx, me.posy, mon.posx, mon.posy, false) < 99)
+					&& (!targetfilter.Equals("flanked") || calculator.is_monster_flanked(m, pl)) && (!targetfilter.Equals("exorcise") || mon.mc.is_it_an_undead)) {
 					clickable_targets.Add(m);
 					marked_tiles.Add(new Int2(mon.posx, mon.posy));
+				}
+			}
+			for (int i = 0; i < 6 && targetfilter.Equals("curse"); i++) {
+				if (calculator.fight_playerdata[i].status.Equals("alive")) {
+					marked_tiles.Add(new Int2(calculator.fight_playerdata[i].posx, calculator.fight_playerdata[i].posy));
 				}
 			}
 		} else if (mark_range) {
 			for (int x = 1; x <= FightCalculator.arena_width; x++) {
 				for (int y = 1; y <= FightCalculator.arena_height; y++) {
-					if (Mathf.Abs(x - me.posx) + Mathf.Abs(y - me.posy) <= range && calculator.is_tile_free(x, y)) {
+					if (Mathf.Abs(x - me.posx) + Mathf.Abs(y - me.posy) <= range && (targetmode.Equals("areaimpact") || calculator.is_tile_free(x, y))) {
 						marked_tiles.Add(new Int2(x, y));
 					}
 				}
@@ -70,7 +81,24 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			show_message_short_retainer(tname + " is dead.");
 			return;
 		}
-		switch (aborting_type.Equals("spell") ? aborting_skillspellnumber : -1) {
+		switch (aborting_type.Equals("spell") ? aborting_skillspellnumber : 100 + aborting_skillspellnumber) {
+		case 2://LIFEDRAIN: the player who gets the health is chosen, now the monster
+			QA_script.lifedrain_receiver = target;
+			show_playertargets(true, caster, "normal", 99, "foe", false, true, false);
+			show_message_short_retainer("Choose the foe whose life goes to " + tname + ".");
+			return;
+		case 4://HEAL GROUP: the chosen player and those next to it
+		case 14://MASS HEAL: the chosen player and those within two steps
+			for (int i = 0; i < 6; i++) {
+				if (calculator.fight_playerdata[i].status.Equals("alive") && calculator.distance_pl_to_pl(i, target) <= (aborting_skillspellnumber == 4 ? 1 : 2)) {
+					int heal = Mathf.Min(players[i].plhpmax - players[i].plhp, 3 + 3 * lvl + Random.Range(0, 4));
+					players[i].plhp += heal;
+					show_hpimpact(heal, "heal", calculator.fight_playerdata[i].posx, calculator.fight_playerdata[i].posy);
+					update_playerdisplay(i);
+				}
+			}
+			message = players[caster].playername + " heals the players around " + tname + ".";
+			break;
 		case 1://REPLENISH
 			amount = 4 + 4 * lvl + Random.Range(0, 4);
 			message = players[caster].playername + " replenishes " + tname + " for " + amount + " health.";
@@ -115,6 +143,22 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			tfd.bleedeffect = 0;
 			message = players[caster].playername + " cures the debilities of " + tname + ".";
 			break;
+		case 128://DUELING TECHNIQUE: the neighbour learns to parry
+		case 152://INSPIRATION
+			fightspellClass fs = new fightspellClass(skill_ref.skills_data[aborting_skillspellnumber].displayname, caster, "player", target, lvl, 300 + 100 * lvl);
+			fs.skillid = aborting_skillspellnumber;
+			if (fs.skillid == 28) {
+				fs.ACboost = 3 * lvl;
+				fs.resboost = 5 * lvl;
+				fs.resnames.Add("crit");
+			} else {
+				fs.speedboost_percent = 5 * lvl;
+				fs.resboost = 5 * lvl;
+				fs.resnames.Add("paral");
+			}
+			calculator.active_fightspells.Add(fs);
+			message = players[caster].playername + " gives " + tname + " " + fs.displayname + ".";
+			break;
 		default:
 			Debug.LogWarning("no player target effect for " + aborting_type + " " + aborting_skillspellnumber);
 			abort_Btn_clicked();
@@ -125,7 +169,11 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			show_hpimpact(amount, "heal", tfd.posx, tfd.posy);
 		}
 		show_message_short_retainer(message);
-		calculator.record_spelluse_and_record_potential_gain(caster, aborting_skillspellnumber);
+		if (aborting_type.Equals("spell")) {
+			calculator.record_spelluse_and_record_potential_gain(caster, aborting_skillspellnumber);
+		} else {
+			calculator.record_skilluse_and_record_potential_gain(caster, aborting_skillspellnumber);
+		}
 		Music_mgr.play_spell_sound("blessing");
 		show_playertargets(false, caster, string.Empty, 0, string.Empty, false, false, false);
 		AbortBtn.SetActive(false);
@@ -270,22 +318,36 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 
 	// One hit on a monster by a player (actor 0-5) or an ally (6+), by the rules damagetoplayer uses; true when it killed.
 	public bool damagetomonster(damageparametersClass damp) {
-		fightunitClass mon = calculator.all_monsters[damp.target_id];
+		int m = damp.target_id;
+		fightunitClass mon = calculator.all_monsters[m];
 		monsterclass mc = mon.mc;
-		bool crit = damp.crit_chance > 0 && Random.Range(0, 100) < damp.crit_chance && Random.Range(0, 100) >= mc.mon_rescrit;
-		int dam = hit_vs_armour(damp.dam_slice_min, damp.dam_slice_max, mc.AC_slice, crit)
-			+ hit_vs_armour(damp.dam_pierce_min, damp.dam_pierce_max, mc.AC_pierce, crit)
-			+ hit_vs_armour(damp.dam_bludg_min, damp.dam_bludg_max, mc.AC_bludg, crit)
-			+ hit_vs_resist(damp.dam_fire_min, damp.dam_fire_max, mc.mon_resfire)
-			+ hit_vs_resist(damp.dam_cold_min, damp.dam_cold_max, mc.mon_rescold)
-			+ hit_vs_resist(damp.dam_elec_min, damp.dam_elec_max, mc.mon_reselec)
-			+ hit_vs_resist(damp.dam_magic_min, damp.dam_magic_max, mc.mon_resmagic)
-			+ hit_vs_resist(damp.dam_drain_min, damp.dam_drain_max, mc.mon_resdrain)
-			+ hit_vs_resist(damp.dam_poison_min, damp.dam_poison_max, mc.mon_respoison);
+		int ac = calculator.fscalculator.calc_ACboost_for_monster_from_fightspells(m);
+		bool crit = damp.crit_chance > 0 && Random.Range(0, 100) < damp.crit_chance && Random.Range(0, 100) >= monster_res(m, mc.mon_rescrit, "crit");
+		int dam = hit_vs_armour(damp.dam_slice_min, damp.dam_slice_max, mc.AC_slice + ac, crit)
+			+ hit_vs_armour(damp.dam_pierce_min, damp.dam_pierce_max, mc.AC_pierce + ac, crit)
+			+ hit_vs_armour(damp.dam_bludg_min, damp.dam_bludg_max, mc.AC_bludg + ac, crit)
+			+ hit_vs_resist(damp.dam_fire_min, damp.dam_fire_max, monster_res(m, mc.mon_resfire, "fire"))
+			+ hit_vs_resist(damp.dam_cold_min, damp.dam_cold_max, monster_res(m, mc.mon_rescold, "cold"))
+			+ hit_vs_resist(damp.dam_elec_min, damp.dam_elec_max, monster_res(m, mc.mon_reselec, "elec"))
+			+ hit_vs_resist(damp.dam_magic_min, damp.dam_magic_max, monster_res(m, mc.mon_resmagic, "magic"))
+			+ hit_vs_resist(damp.dam_drain_min, damp.dam_drain_max, monster_res(m, mc.mon_resdrain, "drain"));
 		if (mc.is_it_an_undead && damp.undead_boost > 0) {
 			dam = dam * (100 + damp.undead_boost) / 100;
 		}
 		string effects = string.Empty;
+		int freeze = damp.dam_cold_max > 0 ? damp.cold_freeze * (100 - monster_res(m, mc.mon_rescold, "cold")) / 100 : 0;
+		if (freeze > 0) {
+			mon.coldeffect += freeze;
+			effects += ", freezing " + mc.thirdpersonname;
+		}
+		int poison = hit_vs_resist(damp.dam_poison_min, damp.dam_poison_max, monster_res(m, mc.mon_respoison, "poison"));
+		if (poison > 0) {
+			mon.poisonticker += poison;
+			effects += ", poisoning " + mc.thirdpersonname;
+		}
+		if (damp.cut_chance > 0 && mc.does_it_bleed && Random.Range(0, 100) < damp.cut_chance) {
+			mon.bleedeffect += Mathf.Max(1, dam / (25 + difficulty));
+		}
 		if (crit) {
 			effects += ", critically hitting " + mc.thirdpersonname;
 		}
@@ -294,7 +356,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			mon.stuntype = "stunned";
 			effects += ", stunning " + mc.thirdpersonname;
 		}
-		if (Random.Range(0, 100) < damp.paralyse_chance * (100 - mc.mon_resparal) / 100) {
+		if (Random.Range(0, 100) < damp.paralyse_chance * (100 - monster_res(m, mc.mon_resparal, "paral")) / 100) {
 			mon.stunticker += damp.paralyse_strength;
 			mon.stuntype = "paralysed";
 			effects += ", paralysing " + mc.thirdpersonname;
@@ -334,6 +396,11 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			acf /= 2f;
 		}
 		return Mathf.Max(0, (int)((raw - 0.1f * acf) * Mathf.Pow(0.95f, acf / 10f)));
+	}
+
+	// a resistance of the monster after the fightspells on it, at most 100
+	int monster_res(int mid, int res, string resname) {
+		return Mathf.Min(100, res + calculator.fscalculator.calc_resboost_for_monster_from_fightspells(mid, resname));
 	}
 
 	int hit_vs_resist(int min, int max, int res) {

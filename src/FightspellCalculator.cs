@@ -77,6 +77,27 @@ public class FightspellCalculator : MonoBehaviour {
 		return boost;
 	}
 
+	public int calc_ACboost_for_monster_from_fightspells(int mid) {
+		int boost = 0;
+		for (int i = 0; i < calculator.active_fightspells.Count; i++) {
+			if (applies_to_monster(calculator.active_fightspells[i], mid)) {
+				boost += calculator.active_fightspells[i].ACboost;
+			}
+		}
+		return boost;
+	}
+
+	// what the fightspells add to a resistance of the monster (a curse takes away)
+	public int calc_resboost_for_monster_from_fightspells(int mid, string resname) {
+		int boost = 0;
+		for (int i = 0; i < calculator.active_fightspells.Count; i++) {
+			if (calculator.active_fightspells[i].resnames.Contains(resname) && applies_to_monster(calculator.active_fightspells[i], mid)) {
+				boost += calculator.active_fightspells[i].resboost;
+			}
+		}
+		return boost;
+	}
+
 	public bool is_there_magicblock_active_on_player(int pl) {
 		for (int i = 0; i < calculator.active_fightspells.Count; i++) {
 			if (calculator.active_fightspells[i].magicblock && applies_to_player(calculator.active_fightspells[i], pl)) {

@@ -57,26 +57,40 @@ public class QuickactionScript : MonoBehaviour {
 	// Hits each standing monster within range of the caster; the message names them all. True when the last monster fell.
 	bool damage_monsters_around(int pl, int range, string element, int dmin, int dmax, int undeadboost, string text) {
 		int ol = spend_overclock(pl);
-		fsm.multipletargetmessage = string.Empty;
+		damageparametersClass damp = new damageparametersClass();
+		damp.actor_id = pl;
+		damp.just_short_dam_message = true;
+		damp.undead_boost = undeadboost;
+		int lo = dmin * (100 + 50 * ol) / 100;
+		int hi = dmax * (100 + 50 * ol) / 100;
+		switch (element) {
+		case "bludg": damp.dam_bludg_min = lo; damp.dam_bludg_max = hi; break;
+		case "fire": damp.dam_fire_min = lo; damp.dam_fire_max = hi; break;
+		default: damp.dam_magic_min = lo; damp.dam_magic_max = hi; break;
+		}
 		fightunitClass me = calculator.fight_playerdata[pl];
+		return act_on_monsters_near(pl, me.posx, me.posy, range, damp, -1, 0, text);
+	}
+
+	// Each standing monster within reach of x,y takes the hit (if any) and what the quick action (key) does besides; the message names them all. True when the last monster fell.
+	bool act_on_monsters_near(int pl, int x, int y, int reach, damageparametersClass damp, int key, int lvl, string text) {
+		fsm.multipletargetmessage = string.Empty;
 		for (int m = 0; m < calculator.all_monsters.Count; m++) {
 			fightunitClass mon = calculator.all_monsters[m];
-			if (!mon.status.Equals("alive") || Mathf.Abs(mon.posx - me.posx) + Mathf.Abs(mon.posy - me.posy) > range) {
+			if (!mon.status.Equals("alive") || Mathf.Abs(mon.posx - x) + Mathf.Abs(mon.posy - y) > reach) {
 				continue;
 			}
-			damageparametersClass damp = new damageparametersClass();
-			damp.actor_id = pl;
-			damp.target_id = m;
-			damp.just_short_dam_message = true;
-			damp.undead_boost = undeadboost;
-			int lo = dmin * (100 + 50 * ol) / 100;
-			int hi = dmax * (100 + 50 * ol) / 100;
-			switch (element) {
-			case "bludg": damp.dam_bludg_min = lo; damp.dam_bludg_max = hi; break;
-			case "fire": damp.dam_fire_min = lo; damp.dam_fire_max = hi; break;
-			default: damp.dam_magic_min = lo; damp.dam_magic_max = hi; break;
+			if (!fsm.multipletargetmessage.Equals(string.Empty)) {
+				fsm.multipletargetmessage += ";";
 			}
-			fsm.damagetomonster(damp);
+			int hp = mon.hp;
+			if (damp != null) {
+				damp.target_id = m;
+				fsm.damagetomonster(damp);
+			} else {
+				fsm.multipletargetmessage += " " + mon.mc.sentencename;
+			}
+			fsm.multipletargetmessage += afflict(key, pl, lvl, m, hp - mon.hp);
 		}
 		if (fsm.multipletargetmessage.Equals(string.Empty)) {
 			fsm.show_message_short_retainer(text + ", but no foe is in reach.");
@@ -386,5 +400,166 @@ public class QuickactionScript : MonoBehaviour {
 			calculator.record_skilluse_and_record_potential_gain(pl, 54);
 		}
 		summon_ally(pl, 24, name_of(pl) + " summons a young dragon!");
+	}
+
+	////////////////// targeted quick actions (key: spell id, or 100 + skill id) ///////////////////////////
+
+	public int lifedrain_receiver; //the player LIFEDRAIN heals, chosen before its foe
+
+	// The reserved spell or skill on the chosen tile: a monster, a player to curse, the centre of an area or the place to go. True when the last monster fell.
+	public bool execute_targeted_quickaction(int pl, string type, int id, int lvl, int x, int y) {
+		int key = type.Equals("spell") ? id : 100 + id;
+		string text = key < 100 ? name_of(pl) + " casts " + fsm.spell_ref.spells_data[id].displayname : name_of(pl) + " uses " + fsm.skill_ref.skills_data[id].displayname;
+		fightunitClass me = calculator.fight_playerdata[pl];
+		switch (key) {
+		case 114://SHADOW SHIFT to the chosen tile
+			fsm.move_player_to(pl, x, y);
+			fsm.show_message_short_retainer(name_of(pl) + " shifts through the shadows.");
+			fsm.Music_mgr.play_spell_sound("teleport");
+			return false;
+		case 122://NIMBLE: a sprint in the chosen direction, a step more for each level
+			int dx = x - me.posx;
+			int dy = y - me.posy;
+			int steps = 0;
+			while (steps < 1 + lvl && calculator.is_tile_free(me.posx + dx, me.posy + dy)) {
+				fsm.move_player_to(pl, me.posx + dx, me.posy + dy);
+				steps++;
+			}
+			fsm.show_message_short_retainer(name_of(pl) + " sprints " + steps + " steps.");
+			return false;
+		case 145://DECOY on the chosen tile, sturdier with the level
+			fightunitClass decoy = calculator.all_allies[calculator.add_ally(fsm.mon_ref.monstertypes[21], x, y)];
+			decoy.hpmax += 5 * lvl;
+			decoy.hp = decoy.hpmax;
+			fsm.show_message_short_retainer(name_of(pl) + " sets up a decoy.");
+			return false;
+		case 150://CURSE on a player
+			int victim = calculator.player_at(x, y);
+			if (calculator.monster_at(x, y) < 0 && victim > -1) {
+				calculator.active_fightspells.Add(debuff(key, pl, lvl, "player", victim));
+				fsm.show_message_short_retainer(name_of(pl) + " curses " + name_of(victim) + ".");
+				return false;
+			}
+			break;
+		}
+		int ol = 0;
+		if (key < 100 && fsm.spell_ref.spells_data[key].is_this_a_damage_spell) {
+			ol = spend_overclock(pl); //each overclock level counts as a level more
+		}
+		damageparametersClass damp = hit_of(key, pl, lvl + ol);
+		if (key > 100) {
+			fsm.Music_mgr.play_physical_hit_sound();
+		} else {
+			fsm.Music_mgr.play_spell_sound(damp != null ? "explode" : "blessing");
+		}
+		return act_on_monsters_near(pl, x, y, reach_of(key), damp, key, lvl, text);
+	}
+
+	// the steps around the chosen tile a targeted quick action reaches; 0 is the target alone
+	int reach_of(int key) {
+		switch (key) {
+		case 8: case 26: case 42: case 52: case 144: //HOTSPOT, PLAGUE CLOUD, MINOR QUAKE, GROUP SNARE, WIDE SHOT
+			return 1;
+		case 16: case 38: case 51: case 66: //METEOR, WEAKEN, MASS SNARE, ICE STORM
+			return 2;
+		}
+		return 0;
+	}
+
+	// The hit of a targeted damage spell or skill at its level; null for one that does no damage.
+	damageparametersClass hit_of(int key, int pl, int lvl) {
+		damageparametersClass d = new damageparametersClass();
+		d.actor_id = pl;
+		d.just_short_dam_message = true;
+		Playerclass p = fsm.players[pl];
+		switch (key) {
+		case 2: case 61: d.dam_drain_min = 2 + 2 * lvl; d.dam_drain_max = 5 + 3 * lvl; break; //LIFEDRAIN, DRAIN
+		case 8: d.dam_fire_min = 3 + 2 * lvl; d.dam_fire_max = 6 + 4 * lvl; break; //HOTSPOT
+		case 9: d.dam_pierce_min = 1; d.dam_pierce_max = 2 + lvl; d.dam_poison_min = 2 + lvl; d.dam_poison_max = 4 + 2 * lvl; break; //POISON DART
+		case 12: d.dam_magic_min = 3 + 2 * lvl; d.dam_magic_max = 6 + 3 * lvl; break; //HOMING
+		case 16: d.dam_bludg_min = 4 + 3 * lvl; d.dam_bludg_max = 8 + 5 * lvl; d.dam_fire_min = 2 + lvl; d.dam_fire_max = 4 + 2 * lvl; break; //METEOR
+		case 22: d.dam_elec_min = 4 + 3 * lvl; d.dam_elec_max = 8 + 5 * lvl; break; //LIGHTNING STRIKE
+		case 24: d.dam_drain_min = 3 + 3 * lvl; d.dam_drain_max = 6 + 6 * lvl; break; //NECROTIC TROIKA: three bolts on one foe
+		case 26: d.dam_poison_min = 3 + 2 * lvl; d.dam_poison_max = 6 + 3 * lvl; break; //PLAGUE CLOUD
+		case 42: d.dam_bludg_min = 3 + 2 * lvl; d.dam_bludg_max = 7 + 3 * lvl; d.stun_chance = 20; break; //MINOR QUAKE
+		case 66: d.dam_cold_min = 3 + 2 * lvl; d.dam_cold_max = 6 + 3 * lvl; d.cold_freeze = 10 + 5 * lvl; break; //ICE STORM
+		case 118: d.dam_magic_min = 5 + 3 * lvl; d.dam_magic_max = 10 + 5 * lvl; d.undead_boost = 100; break; //EXORCISE
+		case 126: d.dam_bludg_min = 2 + 2 * lvl; d.dam_bludg_max = 4 + 3 * lvl; d.stun_chance = 30 + 10 * lvl; break; //SHIELD BASH
+		case 127: d.dam_bludg_min = 1 + lvl; d.dam_bludg_max = 3 + 2 * lvl; break; //SHOULDER BASH
+		case 142: d.dam_slice_min = 2 * p.pldam_min; d.dam_slice_max = p.pldam_max * (4 + lvl) / 2; d.crit_chance = p.plrealcrit + 10 * lvl; break; //BACK STAB
+		case 144: d.dam_pierce_min = p.pldam_min; d.dam_pierce_max = p.pldam_max; break; //WIDE SHOT
+		case 149: d.dam_pierce_min = p.pldam_min + lvl; d.dam_pierce_max = p.pldam_max + lvl; d.stun_chance = 10 * lvl; break; //KNIGHTS BASH point blank
+		default: return null;
+		}
+		return d;
+	}
+
+	// What a targeted quick action does to a monster besides its hit (dealt: the health the hit took); the words for the message.
+	string afflict(int key, int pl, int lvl, int m, int dealt) {
+		fightunitClass mon = calculator.all_monsters[m];
+		if (key == 2 || key == 61) { //LIFEDRAIN gives all to the chosen player, DRAIN half to the caster
+			int receiver = key == 2 ? lifedrain_receiver : pl;
+			Playerclass p = fsm.players[receiver];
+			int heal = Mathf.Min(p.plhpmax - p.plhp, key == 2 ? dealt : dealt / 2);
+			p.plhp += heal;
+			fsm.update_playerdisplay(receiver);
+			return ", giving " + heal + " health to " + p.playername;
+		}
+		if (!mon.status.Equals("alive")) {
+			return string.Empty;
+		}
+		switch (key) {
+		case 11: case 15: case 148: //STUN TARGET, STUN, KNIGHT'S GRIP holds the foe
+			if (key == 148 && Random.Range(0, 100) < mon.mc.mon_resparal) {
+				return " (resists)";
+			}
+			mon.stunticker = Mathf.Max(mon.stunticker, moves(key == 11 ? 1 + lvl / 2 : 1 + lvl));
+			mon.stuntype = key == 148 ? "paralysed" : "stunned";
+			calculator.update_monsterconditions(m);
+			return " (" + mon.stuntype + ")";
+		case 127: //SHOULDER BASH pushes one step away
+			fightunitClass me = calculator.fight_playerdata[pl];
+			if (calculator.is_tile_free(2 * mon.posx - me.posx, 2 * mon.posy - me.posy)) {
+				fsm.move_monster_to(m, 2 * mon.posx - me.posx, 2 * mon.posy - me.posy);
+				return ", pushing " + mon.mc.thirdpersonname + " back";
+			}
+			return string.Empty;
+		case 38: case 39: case 51: case 52: case 58: case 131: case 150: //WEAKEN, CORROSION, MASS SNARE, GROUP SNARE, FEAR, NO ESCAPE, CURSE
+			fightspellClass fs = debuff(key, pl, lvl, "monster", m);
+			calculator.active_fightspells.Add(fs);
+			return " (" + fs.displayname + ")";
+		}
+		return string.Empty;
+	}
+
+	// the debuff a targeted quick action lays on a monster (CURSE also on a player)
+	fightspellClass debuff(int key, int pl, int lvl, string group, int target) {
+		fightspellClass fs;
+		if (key < 100) {
+			fs = new_fightspell(fsm.spell_ref.spells_data[key].displayname, pl, group, target, lvl, moves(2 + lvl), key, -1);
+		} else {
+			fs = new_fightspell(fsm.skill_ref.skills_data[key - 100].displayname, pl, group, target, lvl, moves(2 + lvl), -1, key - 100);
+		}
+		switch (key) {
+		case 38: //WEAKEN: the foe hits softer
+			fs.physdamageimpact_percent = -10 - 5 * lvl;
+			break;
+		case 39: //CORROSION eats the armour
+			fs.ACboost = -5 - 5 * lvl;
+			break;
+		case 58: //FEAR: softer and slower
+			fs.physdamageimpact_percent = -20 - 5 * lvl;
+			fs.speedboost_percent = -10;
+			break;
+		case 150: //CURSE: every resistance and the armour sink
+			fs.resboost = -5 * lvl;
+			fs.resnames.AddRange(new string[] { "fire", "cold", "elec", "magic", "poison", "drain", "crit", "paral" });
+			fs.ACboost = -2 * lvl;
+			break;
+		default: //MASS SNARE, GROUP SNARE, NO ESCAPE hold the feet
+			fs.speedboost_percent = -20 - 10 * lvl;
+			break;
+		}
+		return fs;
 	}
 }

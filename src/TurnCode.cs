@@ -43,7 +43,7 @@ public class TurnCode : MonoBehaviour {
 			}
 			if (actor >= 100) {
 				fightunitClass mon = calculator.all_monsters[actor - 100];
-				if (!loses_the_turn(mon, mon.mc.bigsentencename)) {
+				if (!monster_suffers_at_turnstart(actor - 100) && !loses_the_turn(mon, mon.mc.bigsentencename)) {
 					unit_acts(mon, actor - 100, false);
 				}
 			} else if (!suffers_at_turnstart(actor)) {
@@ -121,17 +121,7 @@ public class TurnCode : MonoBehaviour {
 	bool suffers_at_turnstart(int pl) {
 		fightunitClass u = calculator.unit_of(pl);
 		string name = pl < 6 ? fsm.players[pl].playername : u.mc.bigsentencename + " ally";
-		u.coldeffect = u.coldeffect / 2;
-		int dam = 0;
-		if (u.poisonticker > 0) {
-			int p = Mathf.Max(1, u.poisonticker / 2);
-			u.poisonticker -= p;
-			dam += p;
-		}
-		if (u.bleedeffect > 0) {
-			dam += u.bleedeffect;
-			u.bleedeffect--;
-		}
+		int dam = wounds_at_turnstart(u);
 		if (dam > 0) {
 			bool killed = fsm.take_damage_and_show_damagetext_and_vibrate(pl, dam, "damage");
 			if (killed) {
@@ -152,6 +142,40 @@ public class TurnCode : MonoBehaviour {
 			calculator.update_allyconditions(pl - 6);
 		}
 		return loses_the_turn(u, name);
+	}
+
+	// what poison and bleeding take at the unit's turn; the cold thaws by half
+	int wounds_at_turnstart(fightunitClass u) {
+		u.coldeffect = u.coldeffect / 2;
+		int dam = 0;
+		if (u.poisonticker > 0) {
+			int p = Mathf.Max(1, u.poisonticker / 2);
+			u.poisonticker -= p;
+			dam += p;
+		}
+		if (u.bleedeffect > 0) {
+			dam += u.bleedeffect;
+			u.bleedeffect--;
+		}
+		return dam;
+	}
+
+	// Poison and bleeding at a monster's turn; true when it falls.
+	bool monster_suffers_at_turnstart(int mid) {
+		fightunitClass mon = calculator.all_monsters[mid];
+		int dam = wounds_at_turnstart(mon);
+		if (dam > 0) {
+			mon.hp = Mathf.Max(0, mon.hp - dam);
+			fsm.show_hpimpact(dam, "damage", mon.posx, mon.posy);
+			if (mon.hp == 0) {
+				fsm.show_message_short_retainer(mon.mc.bigsentencename + " succumbs to the wounds.");
+				calculator.remove_a_monster(mid);
+				return true;
+			}
+			fsm.show_message_short_retainer(mon.mc.bigsentencename + " loses " + dam + " health to poison and bleeding.");
+		}
+		calculator.update_monsterconditions(mid);
+		return false;
 	}
 
 	// A monster (against the party) or an ally (against the monsters) takes the first of its actions that fits: melee, shoot or advance.

@@ -296,4 +296,74 @@ public class FightTests
         Assert.False(scene.roots["Fight"].activeSelf);
         Assert.True(scene.roots["World"].activeSelf);
     }
+
+    [Fact]
+    public void a_tapped_foe_takes_the_targeted_spell_and_the_turn_passes()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 0);
+        turn_of(f, 5);
+        f.move_player_to(5, 6, 4);
+        f.move_monster_to(0, 8, 4);
+        fightunitClass wolf = f.calculator.all_monsters[0];
+        f.act_on_quickactionclick(0); //POISON DART
+        Assert.Equal(11, f.players[5].plsp);
+        scene.run("tap 8 4");
+        Assert.Contains("Oskar casts POISON DART, hitting the wolf (for ", string.Join("\n", f.fightmessages));
+        Assert.True(wolf.poisonticker > 0 || wolf.hp < wolf.hpmax);
+        Assert.False(f.AbortBtn.activeSelf);
+        Assert.NotEqual(5, f.playeracting);
+    }
+
+    [Fact]
+    public void a_click_on_no_target_keeps_the_choice_open()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 0);
+        turn_of(f, 5);
+        f.move_monster_to(0, 5, 5);
+        f.act_on_quickactionclick(0); //POISON DART
+        scene.run("tap 3 3"); //Gareth
+        Assert.Equal("There is no target for POISON DART there.", f.fightmessages[f.fightmessages.Count - 1]);
+        Assert.True(f.AbortBtn.activeSelf);
+        Assert.Equal(5, f.playeraborting);
+        scene.run("click FightSceneManagement.abort_Btn_clicked");
+        turn_of(f, 4);
+        f.act_on_quickactionclick(0); //REPLENISH
+        scene.run("tap 1 1");
+        Assert.Equal("Choose one of the players shown.", f.fightmessages[f.fightmessages.Count - 1]);
+        f.players[0].plhp = 10;
+        scene.run("tap 3 3"); //Gareth
+        Assert.True(f.players[0].plhp > 10);
+    }
+
+    [Fact]
+    public void an_area_spell_hits_the_monsters_around_the_tapped_tile_and_can_win()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 0);
+        f.players[5].plspells[8] = 1;
+        scene.get<Gamedata>().party_data.check_all_quickactions__for_updates(5);
+        int hotspot = f.players[5].plquickactions.FindIndex(q => q.skillspellnumber == 8);
+        turn_of(f, 5);
+        f.move_player_to(5, 6, 4);
+        f.move_monster_to(0, 8, 4);
+        f.move_monster_to(1, 11, 8);
+        f.calculator.all_monsters[0].hp = 1;
+        int far_hp = f.calculator.all_monsters[1].hp;
+        f.act_on_quickactionclick(hotspot);
+        scene.run("tap 12 8");
+        Assert.Equal("That place is out of reach.", f.fightmessages[f.fightmessages.Count - 1]);
+        scene.run("tap 7 4");
+        Assert.Equal("dead", f.calculator.all_monsters[0].status);
+        Assert.Equal(far_hp, f.calculator.all_monsters[1].hp);
+
+        turn_of(f, 5);
+        f.move_monster_to(1, 10, 7);
+        f.calculator.all_monsters[1].hp = 1;
+        f.act_on_quickactionclick(hotspot);
+        scene.run("tap 10 6");
+        Assert.Equal("victory", f.fightoutcome);
+        Assert.False(scene.roots["Fight"].activeSelf);
+    }
 }
