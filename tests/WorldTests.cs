@@ -334,6 +334,10 @@ public class WorldTests
         Assert.Same(cave, p.random_dungeons[5]);
         Assert.Equal(cave.party_start, new Int2(p.posx, p.posy));
         for (int x = 200; x < 215; x++) Assert.Equal(walls[x - 200], Tile.GetTile(new Int2(x, 207), 1));
+        scene.get<SaveLoadScript>().save_game();
+        Assert.True(scene.get<SaveLoadScript>().load_game());
+        Assert.Equal(cave.tiledata["layer1_tiledata"], p.random_dungeons[5].tiledata["layer1_tiledata"]);
+        Assert.Equal(new Int2(5, 4), new Int2(p.random_dungeons[5].exit.targetx, p.random_dungeons[5].exit.targety));
     }
 
     [Fact]
@@ -499,6 +503,9 @@ public class WorldTests
         scene.wait(0.2f);
         Assert.Equal(150, p.partygold);
         Assert.Equal("GAME LOADED.", text(world.MessageText));
+        Assert.Equal("long sword", player(scene, 0).playerequipment[3].itemname);
+        Assert.Null(player(scene, 0).playerequipment[6]);
+        Assert.Equal("fulfilled", p.what_is_queststatus(46));
         Assert.Equal("THE VALE 18,3", text(world.PlaceText));
 
         p.totalgametime = 200;
