@@ -5,14 +5,6 @@ using anon;
 public class NPCclass {
 	public string displayname;
 	public shopstats shop; //null when the NPC keeps no shop
-	public int mapid;
-	public int npcid; //its trigger on the NPC layer of its map
-	public int posx;
-	public int posy;
-	public int pic; //tile of the NPC set
-	public string appearance_if_never_spoken_to;
-	public string greeting;
-	public List<int> quests_opened_on_talk = new List<int>();
 
 	public class shopstats {
 		public bool prohibit_sell; //the owner does not buy items
@@ -21,4 +13,13 @@ public class NPCclass {
 		public int buy_percent; //what the owner pays for an item, in percent of its value
 		public int id_percent; //what identifying an item costs, in percent of its value
 	}
+
+	public int mapid;
+	public int npcid; //its trigger on the NPC layer of its map
+	public int posx;
+	public int posy;
+	public int pic; //tile of the NPC set
+	public string appearance_if_never_spoken_to;
+	public string greeting;
+	public List<int> quests_opened_on_talk = new List<int>();
 }
