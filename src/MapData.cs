@@ -80,6 +80,7 @@ public class MapData : MonoBehaviour {
 			"T,,,,,,,,,,,,,,,,,,,,,,T",
 			"TTTTTTTTTTTTTTTTTTTTTTTT");
 		m.fight_obstacle_chances = new List<int> { 20, 10 };
+		m.am_I_a_multispawned_map = true;
 		m.teleportpoints.Add(new TeleportpointClass(5, 16, false, "TELEPORT", 16, 2, 0));
 		m.teleportpoints.Add(new TeleportpointClass(17, 2, false, "TELEPORT", 6, 16, 0));
 		m.teleportpoints.Add(new TeleportpointClass(5, 4, true, "ENTER", -1, -1, 5));
