@@ -6,6 +6,13 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 {
 	// A tile of the fight field clicked while a target is chosen: the reserved quick action acts there (a monster, a player, the centre of an area, a place to go).
 	public void fighttile_clicked(int x, int y) {
+		if (!abortbutton_showing && QuickActionsPanel.activeSelf && calculator.free_neighbor_tiles_player(playeracting).Contains(new Int2(x, y))) {
+			// no target to choose: a free tile next to the acting player is a step there, and the turn passes
+			move_player_to(playeracting, x, y);
+			calculator.fight_playerdata[playeracting].playertimer += calculator.movetime(playeracting);
+			turncode.fightturn();
+			return;
+		}
 		if (!abortbutton_showing || targetmode_showing.Equals(string.Empty)) {
 			Debug.LogWarning("fight tile " + x + "," + y + " clicked while no target is chosen");
 			return;

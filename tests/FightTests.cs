@@ -338,6 +338,19 @@ public class FightTests
     }
 
     [Fact]
+    public void a_tap_next_to_the_acting_player_without_a_choice_steps_there_and_passes_the_turn()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 0);
+        turn_of(f, 5);
+        scene.run("tap 5 5"); //not next to Oskar at 2,5
+        Assert.Equal(5, f.playeracting);
+        scene.run("tap 2 6");
+        Assert.Equal(6, f.calculator.fight_playerdata[5].posy);
+        Assert.NotEqual(5, f.playeracting);
+    }
+
+    [Fact]
     public void an_area_spell_hits_the_monsters_around_the_tapped_tile_and_can_win()
     {
         Scene scene = Scene.build();
