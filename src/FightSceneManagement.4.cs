@@ -167,6 +167,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		sp_regen_allowed = sp_regen;
 		fight_spawnerorigins = new List<int>(spawner_origins);
 		fightmessages.Clear();
+		FightMessageText.GetComponent<Text>().text = string.Empty;
 		abortbutton_showing = false;
 		fight_bonusgold = 0;
 		calculator.build_arena(obstacle_chances, floor_tile, feature_tile, location_tile);
