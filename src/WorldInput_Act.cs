@@ -285,6 +285,7 @@ public partial class WorldInput : MonoBehaviour {
 		}
 		accepting_mainBtn_clicks = false;
 		clear_pathfinding_variables();
+		party.partygold += treasure.gold;
 		SceneMgr.GetComponent<InventoryScreenHandler>().hand_over_loot(items, treasure.gold, new List<Int2>(treasure.spellbooks));
 		SceneMgr.GetComponent<SceneManagement>().go_to_inventory(false, true, false);
 	}

@@ -156,11 +156,13 @@ public class WorldTests
         Assert.True(world.is_walkable(new Int2(17, 7)));
 
         stand(scene, 12, 3);
+        int gold = p.partygold;
         world.LookBtn_clicked();
         scene.run("tap 13 2");
         scene.run("tap 13 2");
         InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
         Assert.Equal(12, inv.lootgoldgain);
+        Assert.Equal(gold + 12, p.partygold);
         Assert.Equal("dagger", inv.lootitems[0].itemname);
         Assert.True(scene.get<SceneManagement>().InventoryCanvas.activeSelf);
         scene.get<SceneManagement>().return_from_inventory();
