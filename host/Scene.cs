@@ -71,6 +71,20 @@ public class Scene
         { "SceneManagement.NPCNameText", "SceneManagement.NPCDialoguePanel" }, { "SceneManagement.NPCGreetingText", "SceneManagement.NPCDialoguePanel" },
         { "SceneManagement.NPCShopBtn", "SceneManagement.NPCDialoguePanel" }, { "SceneManagement.CinematicText", "SceneManagement.CinematicPanel" },
         { "InventoryScreenHandler", "SceneManagement.InventoryCanvas" },
+        { "InventoryScreenHandler.CharDetailsPanel", "InventoryScreenHandler.InvStatsModePanel" }, { "InventoryScreenHandler.StatsModeSelectPanel", "InventoryScreenHandler.InvStatsModePanel" },
+        { "InventoryScreenHandler.AttackDetailsPanel", "InventoryScreenHandler.InvStatsModePanel" }, { "InventoryScreenHandler.ResistDetailsPanel", "InventoryScreenHandler.InvStatsModePanel" },
+        { "InventoryScreenHandler.Char_classtext", "InventoryScreenHandler.CharDetailsPanel" }, { "InventoryScreenHandler.Char_hptext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.Char_sptext", "InventoryScreenHandler.CharDetailsPanel" }, { "InventoryScreenHandler.Char_goldtext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.Char_strtext", "InventoryScreenHandler.CharDetailsPanel" }, { "InventoryScreenHandler.Char_dextext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.Char_speedtext", "InventoryScreenHandler.CharDetailsPanel" }, { "InventoryScreenHandler.Char_evadetext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.Char_ACslicetext", "InventoryScreenHandler.CharDetailsPanel" }, { "InventoryScreenHandler.Char_ACpiercetext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.Char_ACforcetext", "InventoryScreenHandler.CharDetailsPanel" },
+        { "InventoryScreenHandler.SpellSkillslot_image", "InventoryScreenHandler.SpellsSkillsPanel" }, { "InventoryScreenHandler.SpellSkillslot_text", "InventoryScreenHandler.SpellsSkillsPanel" },
+        { "InventoryScreenHandler.LootItemsfoundText", "InventoryScreenHandler.LootIntroPanel" }, { "InventoryScreenHandler.LootGoldfoundText", "InventoryScreenHandler.LootIntroPanel" },
+        { "InventoryScreenHandler.LootNoSpellbooksText", "InventoryScreenHandler.LootIntroPanel" }, { "InventoryScreenHandler.Loot_bookheader", "InventoryScreenHandler.LootIntroPanel" },
+        { "InventoryScreenHandler.Loot_booktitle", "InventoryScreenHandler.LootIntroPanel" }, { "InventoryScreenHandler.Loot_bookpic", "InventoryScreenHandler.LootIntroPanel" },
+        { "InventoryScreenHandler.Loot_bookPlusBtn", "InventoryScreenHandler.LootIntroPanel" }, { "InventoryScreenHandler.Loot_bookMinusBtn", "InventoryScreenHandler.LootIntroPanel" },
+        { "InventoryScreenHandler.LoadingPopupHintLabel", "InventoryScreenHandler.LoadingPopupPanel" },
     };
 
     public readonly Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
