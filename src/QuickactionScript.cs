@@ -35,12 +35,13 @@ public class QuickactionScript : MonoBehaviour {
 	}
 
 	// a buff of a skill on its user
-	void self_buff(string name, int pl, int skillid, int lvl, int dur, bool forced) {
+	fightspellClass self_buff(string name, int pl, int skillid, int lvl, int dur, bool forced) {
 		fightspellClass fs = new_fightspell(name, pl, "player", pl, lvl, dur, -1, skillid);
 		calculator.active_fightspells.Add(fs);
 		if (!forced) {
 			calculator.record_skilluse_and_record_potential_gain(pl, skillid);
 		}
+		return fs;
 	}
 
 	// the caster's overclock charge is spent on this damage: the level it had, 0 without
@@ -256,15 +257,15 @@ public class QuickactionScript : MonoBehaviour {
 	}
 
 	public void execute_harden_up_skill(int pl, int lvl, bool forced) {
-		self_buff("HARDEN UP", pl, 20, lvl, moves(2 + lvl), forced);
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].ACboost = 5 * lvl;
+		fightspellClass buff = self_buff("HARDEN UP", pl, 20, lvl, moves(2 + lvl), forced);
+		buff.ACboost = 5 * lvl;
 		fsm.show_message_short_retainer(name_of(pl) + " hardens up!");
 	}
 
 	public void execute_tank_stance_skill(int pl, int lvl, bool forced) {
-		self_buff("TANK STANCE", pl, 33, lvl, moves(3 + lvl), forced);
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].ACboost = 8 * lvl;
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].speedboost_percent = -20;
+		fightspellClass buff = self_buff("TANK STANCE", pl, 33, lvl, moves(3 + lvl), forced);
+		buff.ACboost = 8 * lvl;
+		buff.speedboost_percent = -20;
 		fsm.show_message_short_retainer(name_of(pl) + " takes a tank stance.");
 	}
 
@@ -296,16 +297,16 @@ public class QuickactionScript : MonoBehaviour {
 	}
 
 	public void execute_rage_skill(int pl, int lvl, bool forced) {
-		self_buff("RAGE", pl, 12, lvl, moves(3 + lvl), forced);
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].speedboost_percent = 10 * lvl;
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].ACboost = -5;
+		fightspellClass buff = self_buff("RAGE", pl, 12, lvl, moves(3 + lvl), forced);
+		buff.speedboost_percent = 10 * lvl;
+		buff.ACboost = -5;
 		fsm.show_message_short_retainer(name_of(pl) + " flies into a rage!");
 	}
 
 	public void execute_determination_skill(int pl, int lvl, bool forced) {
-		self_buff("DETERMINATION", pl, 13, lvl, moves(2 + lvl), forced);
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].resboost = 10 * lvl;
-		calculator.active_fightspells[calculator.active_fightspells.Count - 1].resnames.AddRange(new string[] { "crit", "paral" });
+		fightspellClass buff = self_buff("DETERMINATION", pl, 13, lvl, moves(2 + lvl), forced);
+		buff.resboost = 10 * lvl;
+		buff.resnames.AddRange(new string[] { "crit", "paral" });
 		fsm.show_message_short_retainer(name_of(pl) + " is determined to win.");
 	}
 
