@@ -99,7 +99,6 @@ public class Partyclass {
 	public List<int> mgrposy = new List<int>();
 	public List<string> mgrTypename = new List<string>();
 	public List<int> mgrspawner = new List<int>(); //the spawner a group came from, -1 none
-	public Dictionary<int, int> questtimestamps = new Dictionary<int, int>();
 	public List<string> looted_chests = new List<string>();
 	public List<string> unlocked_doors = new List<string>();
 	public List<string> revealed_secrets = new List<string>();
@@ -157,11 +156,9 @@ public class Partyclass {
 
 	public void register_new_quest_and_timestamp(int questid) {
 		queststatus[questid] = "open";
-		questtimestamps[questid] = totalgametime;
 	}
 	public void reset_quest_status_to_unknown(int questid) {
 		queststatus.Remove(questid);
-		questtimestamps.Remove(questid);
 	}
 	public void update_quest_as_fulfilled(int questid, bool only_if_open) {
 		if (only_if_open && !what_is_queststatus(questid).Equals("open")) return;

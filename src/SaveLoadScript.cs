@@ -40,7 +40,6 @@ public class SaveLoadScript : MonoBehaviour {
 
 	public string check_after_random_treasure_found(int mapid, int x, int y) {
 		Partyclass party = GetComponent<Gamedata>().party_data;
-		if (mapid == 0 && x == 13 && y == 2) return achievement("SHARP EYES: FIND WHAT LIES HIDDEN IN THE VALE", party.have_I_looted_a_rdmfind_here(mapid, x, y));
 		return achievement("LUCKY FIND: FIND A HIDDEN TREASURE", party.have_I_looted_a_rdmfind_here(mapid, x, y));
 	}
 

@@ -6,7 +6,6 @@ public class SceneManagement : MonoBehaviour {
 	public GameObject DM;
 	public string key_state = "*** safety"; //which view the keyboard keys act in
 	public bool avoid_visual_flipping;
-	Dictionary<string, bool> active_keys = new Dictionary<string, bool>();
 	string next_key_state = string.Empty;
 	float next_key_state_time;
 	const float slow_key_delay = 0.3f;
@@ -66,8 +65,8 @@ public class SceneManagement : MonoBehaviour {
 		change_key_state("*** safety");
 	}
 
+	// which keyboard keys answer: the host has no keyboard, so none is kept
 	public void change_key_active(string keyname, bool active) {
-		active_keys[keyname] = active;
 	}
 
 	public GameObject World; //root of the world view

@@ -11,7 +11,6 @@ public partial class WorldInput : MonoBehaviour {
 	public GameObject MapBtn;
 	public GameObject ZoomBtn;
 	public GameObject ExitMapBtn;
-	public GameObject LookBtn;
 	public GameObject SearchBtn;
 	public GameObject StopLookBtn;
 	public GameObject OpenBtn;
@@ -19,10 +18,6 @@ public partial class WorldInput : MonoBehaviour {
 	public GameObject UseBtn;
 	public GameObject TeleportBtn;
 	public GameObject TeleportBtnText;
-	public GameObject RestBtn;
-	public GameObject InventoryBtn;
-	public GameObject WarpBtn;
-	public GameObject OptionsBtn;
 	public List<GameObject> DirBtns; //north, east, south, west: a run in walk view, a look around in map view
 	public List<GameObject> MultiBtns; //by direction from the party, 0 above, clockwise, 8 the party's own tile
 	public GameObject LoadingPopupPanel;
@@ -89,7 +84,6 @@ public partial class WorldInput : MonoBehaviour {
 	Int2 crosshair_pos;
 	int run_direction;
 	int messagefont_index;
-	int messagefont_longest;
 	List<Int2> action_marks = new List<Int2>();
 	int secrets_seen_through;
 

@@ -6,7 +6,6 @@ using anon;
 
 public partial class WorldInput : MonoBehaviour {
 	[HideInInspector] public created_rdm_mapClass current_layers; //the layers of the map the party is on
-	[HideInInspector] public int message_fontsize = 40;
 
 	public void initiate_my_stuff() {
 		map_ref = DM.GetComponent<MapData>();
@@ -204,26 +203,20 @@ public partial class WorldInput : MonoBehaviour {
 		}
 	}
 
-	// Every sample message is shown once, so the longest line sets the font size the message box can take.
+	// Every sample message is shown once in the message box, so the engine's text fits its font to the longest line.
 	void commence_messagefont_sizing() {
 		messagefont_index = 0;
-		messagefont_longest = 1;
 		proceed_messagefont_sizing();
 	}
 
 	void proceed_messagefont_sizing() {
 		for (int n = 0; n < 30 && messagefont_index < fontsizing_list.Count; n++) {
 			MessageText.GetComponent<Text>().text = fontsizing_list[messagefont_index];
-			string[] lines = fontsizing_list[messagefont_index].Split('\n');
-			for (int i = 0; i < lines.Length; i++) {
-				messagefont_longest = Mathf.Max(messagefont_longest, lines[i].Length);
-			}
 			messagefont_index++;
 		}
 		if (messagefont_index < fontsizing_list.Count) {
 			going_through_timed_sequence = true; sequencetrigger = Time.time; sequence_instructions = "proceed_messagefont_sizing";
 		} else {
-			message_fontsize = Mathf.Min(40, (int)(MessageText.GetComponent<RectTransform>().sizeDelta.x / (0.6f * messagefont_longest)));
 			messages_initiated = true;
 			MessageText.GetComponent<Text>().text = string.Empty;
 			accepting_mainBtn_clicks = true;

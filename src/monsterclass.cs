@@ -52,5 +52,4 @@ public class monsterclass {
 	public int flee_hpcrit;
 
 	public List<monsteraction> actions = new List<monsteraction>();
-	public List<MonsterReferencer.monsterdetail> details = new List<MonsterReferencer.monsterdetail>();
 }
