@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null)

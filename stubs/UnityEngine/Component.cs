@@ -7,17 +7,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.GetComponent<Transform>(); }
-        }
-
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
         internal virtual bool needs_rect_transform
         {
             get { return false; }

@@ -20,11 +20,6 @@ namespace UnityEngine
             get { return active_self; }
         }
 
-        public Transform transform
-        {
-            get { return GetComponent<Transform>(); }
-        }
-
         public void SetActive(bool value)
         {
             active_self = value;
@@ -69,16 +64,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(components[i])) { return components[i]; }
             }
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            for (int i = 0; i < components.Count; i++)
-            {
-                if (components[i] is T one) { found.Add(one); }
-            }
-            return found.ToArray();
         }
 
         // as in Unity: an object has one Transform (a RectTransform replaces the plain one), and UI graphics bring a RectTransform

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width = 1024;
         public static int height = 768;
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: a 2D vector (x, y).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector2
@@ -12,11 +10,6 @@ namespace UnityEngine
         {
             this.x = x;
             this.y = y;
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + y.ToString("0.##", CultureInfo.InvariantCulture) + ")";
         }
     }
 }

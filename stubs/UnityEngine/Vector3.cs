@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: a 3D vector (x, y, z).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector3
@@ -14,11 +12,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + y.ToString("0.##", CultureInfo.InvariantCulture) + ", " + z.ToString("0.##", CultureInfo.InvariantCulture) + ")";
         }
     }
 }
