@@ -275,7 +275,7 @@ public class QuickactionScript : MonoBehaviour {
 		p.playerequipment[3] = p.playerequipment[5];
 		p.playerequipment[5] = held;
 		Gamedata game_data = fsm.DM.GetComponent<Gamedata>();
-		game_data.calculate_playerstats(pl, !game_data.party_data.what_is_queststatus(60).Equals("open"));
+		game_data.calculate_playerstats(pl, game_data.party_data.what_is_queststatus(60).Equals("fulfilled") || game_data.party_data.what_is_queststatus(60).Equals("rewarded"));
 		if (!forced) {
 			calculator.record_skilluse_and_record_potential_gain(pl, 36);
 		}

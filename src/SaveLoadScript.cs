@@ -79,7 +79,7 @@ public class SaveLoadScript : MonoBehaviour {
 		read_lines(File.ReadAllLines(game_file()));
 		Gamedata game = GetComponent<Gamedata>();
 		for (int i = 0; i < game.player_data.Count; i++) {
-			game.calculate_playerstats(i, !game.party_data.what_is_queststatus(60).Equals("open"));
+			game.calculate_playerstats(i, game.party_data.what_is_queststatus(60).Equals("fulfilled") || game.party_data.what_is_queststatus(60).Equals("rewarded"));
 			game.party_data.check_all_quickactions__for_updates(i);
 		}
 		return true;
