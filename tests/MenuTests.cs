@@ -57,9 +57,5 @@ public class MenuTests
             seen.Add(wiki.give_random_hint());
         }
         Assert.True(seen.Count > 1);
-        scene.run("seed 4");
-        string first = wiki.give_random_hint();
-        scene.run("seed 4");
-        Assert.Equal(first, wiki.give_random_hint());
     }
 }

@@ -6,12 +6,23 @@ using UnityEngine.UI;
 using SpriteTile;
 using Xunit;
 
-public class WorldTests
+public class WorldTests : IDisposable
 {
-    // A new game on the start map, its save files in a folder of its own.
-    static Scene start(int seed)
+    readonly string savefolder = Path.Combine(Path.GetTempPath(), "worldtests", Guid.NewGuid().ToString());
+    readonly string usual_folder = Application.persistentDataPath;
+
+    public void Dispose()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "worldtests", Guid.NewGuid().ToString());
+        Application.persistentDataPath = usual_folder;
+        if (Directory.Exists(savefolder)) {
+            Directory.Delete(savefolder, true);
+        }
+    }
+
+    // A new game on the start map, its save files in a folder of its own.
+    Scene start(int seed)
+    {
+        Application.persistentDataPath = savefolder;
         Scene scene = Scene.build();
         scene.run("seed " + seed);
         scene.wait(0.3f);
