@@ -34,9 +34,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 	public string fightoutcome = string.Empty; //"victory" or "defeat" once the fight is over
 	public bool this_is_MIN_based_specialarena;
 	public bool sp_regen_allowed; //the map lets mana come back
-	public List<int> fight_spawnerorigins = new List<int>(); //the world's spawner of each monster group in this fight
 	public List<string> fightmessages = new List<string>();
-	public List<int> clickable_targets = new List<int>(); //players (or monsters) a click can choose now
 
 	// quick action in progress
 	public int playeracting;
@@ -165,7 +163,6 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		this_is_MIN_based_specialarena = false;
 		arenaMgr.challenge_rules.Clear();
 		sp_regen_allowed = sp_regen;
-		fight_spawnerorigins = new List<int>(spawner_origins);
 		fightmessages.Clear();
 		FightMessageText.GetComponent<Text>().text = string.Empty;
 		abortbutton_showing = false;

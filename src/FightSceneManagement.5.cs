@@ -9,11 +9,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 	List<Int2> marked_tiles = new List<Int2>();
 	public int fight_bonusgold;
 	public string targetmode_showing = string.Empty; //the kind of target a click chooses now: "help" (portraits), "normal" (monsters), or a marked tile
-	public string targetfilter_showing = string.Empty;
 
 	// Which players, monsters or tiles a click can choose now; the chosen kind is shown (portrait buttons or tile marks).
 	public void show_playertargets(bool showing, int pl, string targetmode, int range, string targetfilter, bool ignore_lineofsight, bool mark_range, bool playerportraits) {
-		clickable_targets.Clear();
 		for (int i = 0; i < marked_tiles.Count; i++) {
 			Tile.DeleteTile(marked_tiles[i], FightCalculator.markerlayer);
 		}
@@ -22,7 +20,6 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			PlayerTargetBtns[i].SetActive(false);
 		}
 		targetmode_showing = playerportraits ? "help" : targetmode;
-		targetfilter_showing = targetfilter;
 		if (!showing) {
 			targetmode_showing = string.Empty;
 			return;
@@ -31,7 +28,6 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 		if (playerportraits) {
 			for (int i = 0; i < 6; i++) {
 				if (targetfilter.Equals("any player") || (i != pl && calculator.fight_playerdata[i].status.Equals("alive") && calculator.distance_pl_to_pl(pl, i) <= range)) {
-					clickable_targets.Add(i);
 					PlayerTargetBtns[i].SetActive(true);
 				}
 			}
@@ -41,7 +37,6 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 				int dist = Mathf.Abs(mon.posx - me.posx) + Mathf.Abs(mon.posy - me.posy);
 				if (mon.status.Equals("alive") && dist <= range && (ignore_lineofsight || dist < 2 || calculator.calc_lineofsightfactor(me.posx, me.posy, mon.posx, mon.posy, false) < 99)
 					&& (!targetfilter.Equals("flanked") || calculator.is_monster_flanked(m, pl)) && (!targetfilter.Equals("exorcise") || mon.mc.is_it_an_undead)) {
-					clickable_targets.Add(m);
 					marked_tiles.Add(new Int2(mon.posx, mon.posy));
 				}
 			}
