@@ -94,8 +94,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			}
 			message = players[caster].playername + " heals the players around " + tname + ".";
 			break;
-		case 1://REPLENISH
-			amount = 4 + 4 * lvl + Random.Range(0, 4);
+		case 1://REPLENISH: what the roll gives, up to the missing health
+			amount = Mathf.Min(players[target].plhpmax - players[target].plhp, 4 + 4 * lvl + Random.Range(0, 4));
 			message = players[caster].playername + " replenishes " + tname + " for " + amount + " health.";
 			break;
 		case 3://CURE POISON
@@ -160,7 +160,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 			return;
 		}
 		if (amount > 0) {
-			players[target].plhp = Mathf.Min(players[target].plhpmax, players[target].plhp + amount);
+			players[target].plhp += amount;
 			show_hpimpact(amount, "heal", tfd.posx, tfd.posy);
 		}
 		show_message_short_retainer(message);
