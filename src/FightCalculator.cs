@@ -371,6 +371,11 @@ public class FightCalculator : MonoBehaviour {
 		return movetime(pl);
 	}
 
+	// a weapon attack takes as long as a move
+	public int what_is_attack_timecost(int pl) {
+		return movetime(pl);
+	}
+
 	public void increase_playertimer_for_skilluse(int pl, int skillid) {
 		fight_playerdata[pl].playertimer += what_is_skill_timecost(pl, skillid);
 	}

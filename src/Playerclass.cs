@@ -117,6 +117,15 @@ public class Playerclass {
 		return playerequipmenttracker[3].Equals("filled") && playerequipment[3].item_class.Equals("ranged");
 	}
 
+	// what the weapon in hand deals: ranged weapons pierce, blunt ones, staffs and the fists bludgeon, blades and axes slice
+	public string what_is_weapon_damagekind() {
+		if (!playerequipmenttracker[3].Equals("filled")) return "bludg";
+		string itemclass = playerequipment[3].item_class;
+		if (itemclass.Equals("ranged")) return "pierce";
+		if (itemclass.Equals("1h blunt") || itemclass.Equals("staff")) return "bludg";
+		return "slice";
+	}
+
 	// bows and slings, not crossbows or boomerangs
 	public bool do_I_carry_a_real_bow() {
 		return do_I_carry_ranged_weapon() && (playerequipment[3].subclass.Equals("bow") || playerequipment[3].subclass.Equals("sling"));

@@ -379,4 +379,36 @@ public class FightTests
         Assert.Equal("victory", f.fightoutcome);
         Assert.False(scene.roots["Fight"].activeSelf);
     }
+
+    [Fact]
+    public void a_tapped_monster_in_range_takes_the_weapon_hit_one_out_of_range_is_refused_and_the_last_kill_wins()
+    {
+        Scene scene = Scene.build();
+        FightSceneManagement f = fight(scene, 1); //rats
+        List<fightunitClass> rats = f.calculator.all_monsters;
+        turn_of(f, 5);
+        f.players[5].plsp = 0;
+        f.move_monster_to(0, 1, 5);
+        f.move_monster_to(1, 2, 6); //Oskar at 2,5 is boxed in by Maren, Lyra and two rats
+        f.move_monster_to(2, 5, 5);
+        scene.run("tap 5 5");
+        Assert.Equal("The rat is out of range (which is 1).", f.fightmessages[f.fightmessages.Count - 1]);
+        Assert.Equal(0, f.calculator.fight_playerdata[5].playertimer);
+        rats[0].hp = rats[0].hpmax = 100;
+        scene.run("tap 1 5");
+        Assert.StartsWith("Oskar hits the rat for ", f.fightmessages.Find(m => m.StartsWith("Oskar")));
+        Assert.True(rats[0].hp < 100);
+        Assert.NotEqual(5, f.playeracting);
+
+        // the bow reaches the rat across the field, and the flaming arrows burn
+        turn_of(f, 2);
+        f.QA_script.execute_flamearrows_skill(2, 1, true);
+        for (int m = 1; m < rats.Count; m++) {
+            f.calculator.remove_a_monster(m);
+        }
+        rats[0].hp = 1;
+        scene.run("tap 1 5");
+        Assert.StartsWith("Lyra shoots a flaming arrow at the rat for ", f.fightmessages[f.fightmessages.Count - 2]);
+        Assert.Equal("victory", f.fightoutcome);
+    }
 }
