@@ -346,5 +346,35 @@ public class Scene
                 Console.WriteLine(go.name + ":" + (image.sprite != null ? " [" + image.sprite.name + "]" : string.Empty) + (image.color != Color.white ? " " + image.color : string.Empty));
             }
         }
+        if (roots["Fight"].activeSelf) {
+            show_fight(get<FightSceneManagement>());
+        }
+    }
+
+    // What the screen draws of the fight field: each standing unit on its tile (a player whose portrait can be chosen is a target), and the marked tiles a tap can choose.
+    static void show_fight(FightSceneManagement f)
+    {
+        FightCalculator c = f.calculator;
+        for (int i = 0; i < c.fight_playerdata.Count; i++) {
+            if (c.fight_playerdata[i].status.Equals("alive")) {
+                show_unit(f.players[i].playername, c.fight_playerdata[i], f.players[i].plhp, f.players[i].plhpmax, f.PlayerTargetBtns[i].activeSelf);
+            }
+        }
+        foreach (fightunitClass mon in c.all_monsters) {
+            if (mon.status.Equals("alive")) {
+                show_unit(mon.mc.mon_name, mon, mon.hp, mon.hpmax, false);
+            }
+        }
+        foreach (int aid in c.active_allies_and_their_ID) {
+            show_unit(c.all_allies[aid].mc.mon_name + " ally", c.all_allies[aid], c.all_allies[aid].hp, c.all_allies[aid].hpmax, false);
+        }
+        if (f.marked_tiles.Count > 0) {
+            Console.WriteLine("Fight: marked " + string.Join(" ", f.marked_tiles.ConvertAll(t => t.x + "," + t.y)));
+        }
+    }
+
+    static void show_unit(string name, fightunitClass u, int hp, int hpmax, bool target)
+    {
+        Console.WriteLine("Fight: " + name + " " + u.posx + "," + u.posy + " HP " + hp + "/" + hpmax + (target ? " (target)" : string.Empty));
     }
 }

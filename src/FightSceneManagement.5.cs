@@ -6,7 +6,7 @@ using anon;
 
 public partial class FightSceneManagement : ManagersThatResizeStuff
 {
-	List<Int2> marked_tiles = new List<Int2>();
+	public List<Int2> marked_tiles = new List<Int2>(); //the tiles a click can choose now, marked on the field
 	public int fight_bonusgold;
 	public string targetmode_showing = string.Empty; //the kind of target a click chooses now: "help" (portraits), "normal" (monsters), or a marked tile
 
