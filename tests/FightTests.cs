@@ -62,11 +62,11 @@ public class FightTests
         Assert.Equal(0, f.calculator.fight_playerdata[4].playertimer);
         Assert.True(f.QuickActionsPanel.activeSelf);
         Assert.False(f.AbortBtn.activeSelf);
-        f.players[0].plhp = 10;
+        f.players[0].plhp = f.players[0].plhpmax - 2;
         f.act_on_quickactionclick(0);
         scene.run("click FightSceneManagement.playertarget_clicked 0");
-        Assert.True(f.players[0].plhp > 10);
-        Assert.Contains("Maren replenishes Gareth for " + (f.players[0].plhp - 10) + " health.", f.fightmessages);
+        Assert.Equal(f.players[0].plhpmax, f.players[0].plhp);
+        Assert.Contains("Maren replenishes Gareth for 2 health.", f.fightmessages);
         Assert.Equal(8, maren.plsp);
 
         // RESIST FIRE: a fightspell for the party by its caster, and the turn passes
