@@ -242,6 +242,18 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
     update_invstash_itemdisplay();
   }
 
+  // TAKE ALL: the loot goes into the party inventory
+  public void LootTakeAllBtn_clicked() {
+    clear_all_possible_item_highlights();
+    party.partyinvitems.AddRange(lootitems);
+    lootitems.Clear();
+    update_loot_itemdisplay();
+    LootTakeAllBtn.SetActive(false);
+    check_invstashstart_is_valid();
+    update_invstash_pagedisplay();
+    update_invstash_itemdisplay();
+  }
+
   void update_loot_itemdisplay() {
     for (int c = 0; c < 12; c++) {
       lootslot_pics[c].SetActive(lootitems.Count > c);

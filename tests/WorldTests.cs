@@ -224,7 +224,16 @@ public class WorldTests
         world.MultiBtn_clicked(6);
         Assert.Equal(35, inv.lootgoldgain);
         Assert.Equal("long sword", inv.lootitems[0].itemname);
-        mgr.return_from_inventory();
+        int items = p.partyinvitems.Count;
+        scene.run("click InventoryScreenHandler.LootTakeAllBtn_clicked");
+        Assert.False(inv.LootTakeAllBtn.activeSelf);
+        Assert.False(inv.lootslot_pics[0].activeSelf);
+        Assert.True(inv.invstash_slot_pics[items].activeSelf);
+        scene.run("click InventoryScreenHandler.check_for_return_from_inventory");
+        scene.wait(0.2f);
+        Assert.True(mgr.World.activeSelf);
+        Assert.Equal("long sword", p.partyinvitems[items].itemname);
+        Assert.Equal("copper ring", p.partyinvitems[items + 1].itemname);
         world.MultiBtn_clicked(0);
         Assert.Equal("\nDoor unlocked!\n", text(world.MessageText));
         world.LookBtn_clicked();
