@@ -50,6 +50,7 @@ public partial class WorldInput : MonoBehaviour {
 		TalkBtn.SetActive(walkview && talkable_NPCs.Count > 0);
 		UseBtn.SetActive(walkview && usable_tiles_pos.Count > 0);
 		TeleportBtn.SetActive(walkview && affected_teleportpoint_index > -1);
+		MapBtn.SetActive(walkview);
 		if (affected_teleportpoint_index > -1) {
 			TeleportBtnText.GetComponent<Text>().text = themap.teleportpoints[affected_teleportpoint_index].designation;
 		}

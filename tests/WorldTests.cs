@@ -363,6 +363,7 @@ public class WorldTests
         Assert.Equal("MANA IS FULL", text(world.RestChoiceTexts[2]));
         Assert.True(world.RestChoiceTickmarks[0].activeSelf);
         world.RestAborted_clicked();
+        Assert.True(world.MapBtn.activeSelf);
 
         world.WarpPowerB_go_to_shelter();
         player(scene, 0).plhp = 10;
@@ -442,6 +443,7 @@ public class WorldTests
         scene.get<FightSceneManagement>().declare_victory();
         mgr.return_from_inventory();
         Assert.True(mgr.World.activeSelf);
+        Assert.True(world.MapBtn.activeSelf);
         int x = p.posx;
         scene.run("tap " + (x - 1) + " 6");
         scene.wait(0.2f);
