@@ -127,7 +127,7 @@ public class Gamedata : MonoBehaviour {
 		p.is_male = male;
 		p.plclass = plclass;
 		p.plpic_index = pic;
-		p.plexpfornextlevel = 1000;
+		p.plexpfornextlevel = 100;
 		p.plbasehpmax = hp;
 		p.plbasespmax = sp;
 		p.plbaseSTR = str;

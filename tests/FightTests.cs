@@ -268,7 +268,7 @@ public class FightTests
         }
         f.act_on_quickactionclick(3); //TREMOR
         Assert.Equal("victory", f.fightoutcome);
-        Assert.Equal(1000 - xp / 6, f.players[0].plexpfornextlevel);
+        Assert.Equal(100 - xp / 6, f.players[0].plexpfornextlevel);
         Assert.True(party.partygold >= 160);
         Assert.Contains(43, party.knownspells);
         InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();

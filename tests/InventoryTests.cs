@@ -26,7 +26,7 @@ public class InventoryTests
         Scene scene = open("false false false");
         InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
         Assert.False(scene.roots["World"].activeSelf);
-        Assert.Equal("Gareth ( Level 1 )\nFighter ( Class Level 1 )\nNext Level: 1000 more XP", text(inv.Char_classtext));
+        Assert.Equal("Gareth ( Level 1 )\nFighter ( Class Level 1 )\nNext Level: 100 more XP", text(inv.Char_classtext));
         Assert.Equal("27", text(inv.Char_ACslicetext));
         Assert.Equal("150", text(inv.Char_goldtext));
         Assert.True(inv.equipmentslot_pics[3].activeSelf);

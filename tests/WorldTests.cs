@@ -272,6 +272,11 @@ public class WorldTests
         Assert.Equal("rewarded", p.what_is_queststatus(37));
         Assert.Equal(gold + 50, p.partygold);
         Assert.Equal(new TileInfo(-1, -1), Tile.GetTile(new Int2(7, 12), 1));
+        mgr.go_to_inventory(false, false, false);
+        Assert.True(inv.LevelUpBtn.activeSelf);
+        scene.run("click InventoryScreenHandler.execute_levelup");
+        Assert.Equal(2, player(scene, 0).pllevel);
+        mgr.return_from_inventory();
         scene.get<PopupManager>().close_MapMood();
         scene.run("tap 6 10");
         Assert.StartsWith("The lever does not move.", popup(scene));
