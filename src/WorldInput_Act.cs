@@ -21,7 +21,8 @@ public partial class WorldInput : MonoBehaviour {
 		action_marks.Clear();
 		for (int i = notifications_questionmarks_shown.Count - 1; i > -1; i--) {
 			Int2 q = notifications_questionmarks_shown[i];
-			if (party.have_I_revealed_a_secret_here(party.currentmap, q.x, q.y) || party.have_I_looted_a_rdmfind_here(party.currentmap, q.x, q.y)) {
+			bool left_behind = Mathf.Abs(q.x - party.posx) > 1 || Mathf.Abs(q.y - party.posy) > 1;
+			if (left_behind || party.have_I_revealed_a_secret_here(party.currentmap, q.x, q.y) || party.have_I_looted_a_rdmfind_here(party.currentmap, q.x, q.y)) {
 				Tile.DeleteTile(q, 3);
 				notifications_questionmarks_shown.RemoveAt(i);
 			}

@@ -182,6 +182,13 @@ public class WorldTests
         scene.wait(1f);
         Assert.Equal("You notice something and stop. Click to SEARCH", text(world.MessageText));
         Assert.Equal(new TileInfo(11, 183), Tile.GetTile(new Int2(17, 7), 3));
+        scene.run("tap 12 6");
+        scene.wait(1f);
+        Assert.Equal(new TileInfo(-1, -1), Tile.GetTile(new Int2(17, 7), 3));
+        scene.run("tap 17 7");
+        Assert.False(world.is_walkable(new Int2(17, 7)));
+        scene.wait(1f);
+        Assert.Equal("You notice something and stop. Click to SEARCH", text(world.MessageText));
         player(scene, 3).plskills[10] = 0;
         scene.run("tap 17 7");
         Assert.Equal("You discover a secret passage !", text(world.MessageText));
