@@ -239,6 +239,7 @@ public partial class WorldInput : MonoBehaviour {
 
 	// A lost fight: the party wakes up where it last entered a map, the fallen with 1 HP, everyone a little less experienced.
 	public void return_after_lost_fight() {
+		FightPopupPanel.SetActive(false);
 		for (int i = 0; i < players.Count; i++) {
 			players[i].plhp = Mathf.Max(1, players[i].plhp);
 			players[i].plexpfornextlevel += 100 * players[i].pllevel;

@@ -462,9 +462,12 @@ public class WorldTests
         Assert.Equal(x - 1, p.posx);
 
         player(scene, 2).plhp = 0;
+        p.mgrposx.Add(x - 1); p.mgrposy.Add(7); p.mgrTypename.Add("rats"); p.mgrspawner.Add(-1);
         scene.run("tap 16 6");
-        scene.wait(1f);
+        scene.wait(2f);
+        Assert.True(mgr.Fight.activeSelf);
         mgr.return_from_lost_fight();
+        Assert.False(world.FightPopupPanel.activeSelf);
         Assert.Equal("You awaken to Parnosz' voice.", text(world.MessageText));
         Assert.Equal("THE VALE 8,6", text(world.PlaceText));
         Assert.Equal(1, player(scene, 2).plhp);
