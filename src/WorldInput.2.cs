@@ -421,6 +421,7 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 					just_short_step=(Mathf.Abs(thetilepos_lsc.x-party.posx)+Mathf.Abs(thetilepos_lsc.y-party.posy))<2;
 					moveToward_with_CrossHair_set(thetilepos_lsc);
 					}else{
+					hide_multibuttons();
 					check_for_actionable_tiles(false);
 					}
 				}

@@ -258,8 +258,11 @@ public class WorldTests
 
         stand(scene, 5, 9);
         player(scene, 0).plhp = 10;
+        world.UseBtn_clicked();
+        Assert.True(world.MultiBtns[1].activeSelf);
         scene.run("tap 5 8");
         Assert.Equal(34, player(scene, 0).plhp);
+        Assert.False(world.MultiBtns[1].activeSelf);
         player(scene, 0).plhp = 10;
         scene.run("tap 5 8");
         Assert.Equal("The fountain runs dry. It fills again by tomorrow.", text(world.MessageText));
