@@ -99,7 +99,7 @@ public class MapData : MonoBehaviour {
 		m.usable_tiles.Add(new usabletileclass(5, 8, "You drink from the fountain. Your wounds close.", "The fountain runs dry. It fills again by tomorrow.", true, false, "health refill"));
 		m.usable_tiles.Add(new usabletileclass(7, 3, "The shrine flares up and your mana returns.", "The shrine stays dark. Its power is spent.", false, true, "mana refill"));
 		m.usable_tiles.Add(new usabletileclass(6, 10, 1));
-		triggerclass lever = new triggerclass(62, true, "The lever does not move. The sign beside it may tell you more.", "With a creak the north gate swings open.", "The lever is stuck for good.", "blessing");
+		triggerclass lever = new triggerclass(62, false, "The lever does not move. The sign beside it may tell you more.", "With a creak the north gate swings open.", "The lever is stuck for good.", "blessing");
 		lever.quests_that_are_requirements_to_be_UNrewarded.Add(37);
 		lever.quests_this_completes.Add(37);
 		m.trigger_specs[1] = lever;
@@ -108,11 +108,6 @@ public class MapData : MonoBehaviour {
 		gate_open.changes_tiles = true;
 		gate_open.tiles_it_removes.Add("1x7x12");
 		m.impacts_on_mapentry.Add(gate_open);
-		mapentryimpactclass gate_shut = new mapentryimpactclass();
-		gate_shut.quests_that_are_requirements_to_be_ungiven.Add(62);
-		gate_shut.changes_tiles = true;
-		gate_shut.tiles_it_sets.Add("1x7x12x2x2");
-		m.impacts_on_mapentry.Add(gate_shut);
 		mapentryimpactclass gate_reward = new mapentryimpactclass();
 		gate_reward.quests_that_are_requirements_to_be_completed_but_unrewarded.Add(37);
 		gate_reward.quests_this_rewards.Add(37);
