@@ -193,6 +193,13 @@ public class WorldTests : IDisposable
         scene.wait(1f);
         Assert.Equal("You notice something and stop. Click to SEARCH", text(world.MessageText));
         Assert.Equal(new TileInfo(11, 183), Tile.GetTile(new Int2(17, 7), 3));
+        scene.run("tap 12 6");
+        scene.wait(1f);
+        Assert.Equal(new TileInfo(-1, -1), Tile.GetTile(new Int2(17, 7), 3));
+        scene.run("tap 17 7");
+        Assert.False(world.is_walkable(new Int2(17, 7)));
+        scene.wait(1f);
+        Assert.Equal("You notice something and stop. Click to SEARCH", text(world.MessageText));
         player(scene, 3).plskills[10] = 0;
         scene.run("tap 17 7");
         Assert.Equal("You discover a secret passage !", text(world.MessageText));
@@ -235,7 +242,16 @@ public class WorldTests : IDisposable
         world.MultiBtn_clicked(6);
         Assert.Equal(35, inv.lootgoldgain);
         Assert.Equal("long sword", inv.lootitems[0].itemname);
-        mgr.return_from_inventory();
+        int items = p.partyinvitems.Count;
+        scene.run("click InventoryScreenHandler.LootTakeAllBtn_clicked");
+        Assert.False(inv.LootTakeAllBtn.activeSelf);
+        Assert.False(inv.lootslot_pics[0].activeSelf);
+        Assert.True(inv.invstash_slot_pics[items].activeSelf);
+        scene.run("click InventoryScreenHandler.check_for_return_from_inventory");
+        scene.wait(0.2f);
+        Assert.True(mgr.World.activeSelf);
+        Assert.Equal("long sword", p.partyinvitems[items].itemname);
+        Assert.Equal("copper ring", p.partyinvitems[items + 1].itemname);
         world.MultiBtn_clicked(0);
         Assert.Equal("\nDoor unlocked!\n", text(world.MessageText));
         world.LookBtn_clicked();
@@ -253,8 +269,11 @@ public class WorldTests : IDisposable
 
         stand(scene, 5, 9);
         player(scene, 0).plhp = 10;
+        world.UseBtn_clicked();
+        Assert.True(world.MultiBtns[1].activeSelf);
         scene.run("tap 5 8");
         Assert.Equal(34, player(scene, 0).plhp);
+        Assert.False(world.MultiBtns[1].activeSelf);
         player(scene, 0).plhp = 10;
         scene.run("tap 5 8");
         Assert.Equal("The fountain runs dry. It fills again by tomorrow.", text(world.MessageText));
@@ -274,9 +293,15 @@ public class WorldTests : IDisposable
         Assert.Equal("rewarded", p.what_is_queststatus(37));
         Assert.Equal(gold + 50, p.partygold);
         Assert.Equal(new TileInfo(-1, -1), Tile.GetTile(new Int2(7, 12), 1));
+        mgr.go_to_inventory(false, false, false);
+        Assert.True(inv.LevelUpBtn.activeSelf);
+        scene.run("click InventoryScreenHandler.execute_levelup");
+        Assert.Equal(2, player(scene, 0).pllevel);
+        mgr.return_from_inventory();
         scene.get<PopupManager>().close_MapMood();
         scene.run("tap 6 10");
         Assert.StartsWith("The lever does not move.", popup(scene));
+        Assert.False(scene.get<MapData>().map_data[0].trigger_specs[1].reversable);
 
         stand(scene, 7, 4);
         player(scene, 4).plsp = 0;
@@ -365,6 +390,7 @@ public class WorldTests : IDisposable
         Assert.Equal("MANA IS FULL", text(world.RestChoiceTexts[2]));
         Assert.True(world.RestChoiceTickmarks[0].activeSelf);
         world.RestAborted_clicked();
+        Assert.True(world.MapBtn.activeSelf);
 
         world.WarpPowerB_go_to_shelter();
         player(scene, 0).plhp = 10;
@@ -444,15 +470,19 @@ public class WorldTests : IDisposable
         scene.get<FightSceneManagement>().declare_victory();
         mgr.return_from_inventory();
         Assert.True(mgr.World.activeSelf);
+        Assert.True(world.MapBtn.activeSelf);
         int x = p.posx;
         scene.run("tap " + (x - 1) + " 6");
         scene.wait(0.2f);
         Assert.Equal(x - 1, p.posx);
 
         player(scene, 2).plhp = 0;
+        p.mgrposx.Add(x - 1); p.mgrposy.Add(7); p.mgrTypename.Add("rats"); p.mgrspawner.Add(-1);
         scene.run("tap 16 6");
-        scene.wait(1f);
+        scene.wait(2f);
+        Assert.True(mgr.Fight.activeSelf);
         mgr.return_from_lost_fight();
+        Assert.False(world.FightPopupPanel.activeSelf);
         Assert.Equal("You awaken to Parnosz' voice.", text(world.MessageText));
         Assert.Equal("THE VALE 8,6", text(world.PlaceText));
         Assert.Equal(1, player(scene, 2).plhp);
