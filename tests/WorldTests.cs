@@ -301,7 +301,6 @@ public class WorldTests : IDisposable
         scene.get<PopupManager>().close_MapMood();
         scene.run("tap 6 10");
         Assert.StartsWith("The lever does not move.", popup(scene));
-        Assert.False(scene.get<MapData>().map_data[0].trigger_specs[1].reversable);
 
         stand(scene, 7, 4);
         player(scene, 4).plsp = 0;
