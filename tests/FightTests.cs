@@ -274,7 +274,7 @@ public class FightTests
         InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
         Assert.Equal(party.partygold - 150, inv.lootgoldgain);
         Assert.Equal(inv.lootgoldgain + " GOLD", text(inv.LootGoldfoundText));
-        Assert.Equal(inv.lootitems.Count == 1 ? "1 ITEM" : inv.lootitems.Count == 0 ? "NO ITEMS" : inv.lootitems.Count + " ITEMS", text(inv.LootItemsfoundText));
+        Assert.Equal("2 ITEMS", text(inv.LootItemsfoundText));
         Assert.True(scene.get<SceneManagement>().InventoryCanvas.activeSelf);
         Assert.False(scene.roots["Fight"].activeSelf);
 
