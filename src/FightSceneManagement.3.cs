@@ -123,7 +123,13 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             }
             if (crithit_dtp)
             {
-                rawdam_dtp = pierce_max_dtp * (UnityEngine.Random.Range(0, (11 + difficulty * 2)) + 10) / 10;
+                diff_factor_dtp = difficulty * 2;
+                if (difficulty > 6)
+                {
+                    diff_factor_dtp += ((difficulty - 6) * 2);
+                }
+
+                rawdam_dtp = pierce_max_dtp * (UnityEngine.Random.Range(0, (11 + diff_factor_dtp)) + 10) / 10;
                 acfactor_dtp /= 2f;
             }
             else
@@ -519,7 +525,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
                 }
             }
 			
-			stealvalue_dtp = Mathf.Max(1, Mathf.Min( maxdam_dtp, damp.lifesteal_percentage * maxdam_dtp / 100));
+			stealvalue_dtp = Mathf.Min(maxdam_dtp, Mathf.Max(1, damp.lifesteal_percentage * maxdam_dtp / 100));
 		
 			if (damp.lifesteal_percentage * (maxdam_dtp) % 100 > 49 & stealvalue_dtp < maxdam_dtp) {
 				stealvalue_dtp++;

@@ -367,7 +367,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 					ChooseTargetTypeText.GetComponent<Text> ().text = "" + theqa_on_qa.actionname; //setting name to the quickaction spell name
 					//include the overclock in the manacost to subtract.
 					if (ol_on_qa > 0 & spell_ref.spells_data [spellid_on_qa].is_this_a_damage_spell == true) {
-						aborting_manacost = overclock_manacost_modifier (ol_on_qa) * manacost_on_qa / 100;
+						aborting_manacost = manacost_on_qa;
 						aborting_timecost = overclock_timing_modifier (ol_on_qa) * calculator.what_is_spell_timecost (pl_acting_on_qa, spellid_on_qa) / 100;
 						Debug.Log ("manacost for abort set to " + aborting_manacost + " due to overclock");
 					} else {

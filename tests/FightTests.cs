@@ -90,6 +90,28 @@ public class FightTests
         Assert.Equal("dead", f.calculator.all_monsters[0].status);
         Assert.Equal(far_hp, f.calculator.all_monsters[1].hp);
         Assert.Contains("Oskar makes the earth tremble, hitting the wolf (for ", string.Join("\n", f.fightmessages));
+
+        // TIME SHIFT: slow and haste by its caster at his own spell level, not by the last abort's
+        oskar.plspells[53] = 1;
+        scene.get<Gamedata>().party_data.check_all_quickactions__for_updates(5);
+        turn_of(f, 5);
+        oskar.plsp = 15;
+        f.act_on_quickactionclick(oskar.plquickactions.FindIndex(q => q.actiontype.Equals("spell") && q.skillspellnumber == 53));
+        fightspellClass slow = f.calculator.active_fightspells.Find(s => s.spellid == 53);
+        Assert.Equal(5, slow.casterID);
+        Assert.Equal(1, slow.level);
+
+        // an overclocked damage spell costs more, and its abort gives back just what it took
+        fightspellClass overclock = new fightspellClass("MANA OVERCLOCK", 5, "player", 5, 1, 500);
+        overclock.skillid = 35;
+        f.calculator.active_fightspells.Add(overclock);
+        turn_of(f, 5);
+        f.move_monster_to(1, 8, 4);
+        oskar.plsp = 14;
+        f.act_on_quickactionclick(0); //POISON DART costs 3, overclocked 4
+        Assert.Equal(10, oskar.plsp);
+        scene.run("click FightSceneManagement.abort_Btn_clicked");
+        Assert.Equal(14, oskar.plsp);
     }
 
     [Fact]
