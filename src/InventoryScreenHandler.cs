@@ -625,8 +625,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
             int count = party.partyinvitems.Count;
             for (int i = count - 1; i > -1; i--) {
                 if (party.partyinvitems[i].identified == null) {
-                    total_price = total_price + 50;
-                    continue;
+                    continue;//dev safety check
                 }
                 if (party.partyinvitems[i].identified.Equals("NO") & shop.id_able_itemclasses.Contains(party.partyinvitems[i].item_class)) {
                     activeitemID = i;

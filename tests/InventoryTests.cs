@@ -126,6 +126,12 @@ public class InventoryTests
         scene.run("click InventoryScreenHandler.id_all_special_selected");
         Assert.Equal("1 item affected.\nPrice: 22 (TOO MUCH !)", text(inv.SpecialOutcomeText));
         Assert.False(inv.SpecialDoItBtn.activeSelf);
+        party.partyinvitems.Find(it => it.identified.Equals("YES")).identified = null; //the preview leaves it out, so must the price
+        party.partygold = 30;
+        scene.run("click InventoryScreenHandler.id_all_special_selected");
+        Assert.Equal("1 item affected.\nPrice: 22", text(inv.SpecialOutcomeText));
+        scene.run("click InventoryScreenHandler.special_execute_Btn_clicked");
+        Assert.Equal(8, party.partygold);
         shop.prohibit_sell = true;
         scene.run("click InventoryScreenHandler.sell_all_inv_special_selected");
         Assert.Equal("The shopowner does not buy items.", text(inv.SpecialOutcomeText));
