@@ -282,7 +282,7 @@ public partial class WorldInput : MonoBehaviour {
         set_next_mapmode_timeinterval();
     }
     public void more_zoomin_mapmode() {
-        mapmode_targetcamsize = Mathf.Min(30.0f, mapmode_targetcamsize * 0.9f) / 100.0f;
+        mapmode_targetcamsize = Mathf.Min(30.0f, mapmode_targetcamsize * 0.9f);
         mapmode_stage = "reach_zoomtarget";
         set_next_mapmode_timeinterval();
     }
@@ -631,11 +631,13 @@ public partial class WorldInput : MonoBehaviour {
         MapOptionsPanel.SetActive(false);
     }
     public void WarpPowerB_go_to_castle() {
-        bool map_fade = true; if (party.currentmap == 23) map_fade = false;
+        bool map_fade = true;
         if ((party.what_is_queststatus(60).Equals("fulfilled")) | (party.what_is_queststatus(60).Equals("rewarded"))) { //quest not victory punishment = finished by default, or not yet there.
+            if (party.currentmap == 76) map_fade = false;
             party.posx = 123; party.posy = 83; party.currentmap = 76; // Inside Queensroom #2
         }
         else { // victory punishment occured, and still has to be returned to sender.
+            if (party.currentmap == 23) map_fade = false;
             party.posx = 30; party.posy = 220; party.currentmap = 23; // first home after victory-punishment.
         }
         party.placename = map_ref.map_data[party.currentmap].mapdisplayname + "";

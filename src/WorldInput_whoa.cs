@@ -358,13 +358,13 @@ public partial class WorldInput : MonoBehaviour {
                         else if ((party.currentmap == 21 & look_id_eqtmc == 12) | (party.currentmap == 91 & look_id_eqtmc == 12)) { hascoord_eqtmc = 2; }
                         else if ((party.currentmap == 36 & look_id_eqtmc == 12) | (party.currentmap == 93 & look_id_eqtmc == 12)) { hascoord_eqtmc = 3; }
                         else if ((party.currentmap == 38 & look_id_eqtmc == 12) | (party.currentmap == 81 & look_id_eqtmc == 12)) { hascoord_eqtmc = 4; }
-                        else if ((party.currentmap == 38 & look_id_eqtmc == 11) | (party.currentmap == 81 & look_id_eqtmc == 12)) { hascoord_eqtmc = 5; }
+                        else if ((party.currentmap == 38 & look_id_eqtmc == 11) | (party.currentmap == 81 & look_id_eqtmc == 11)) { hascoord_eqtmc = 5; }
                         else if ((party.currentmap == 0 & look_id_eqtmc == 12) | (party.currentmap == 67 & look_id_eqtmc == 12)) { hascoord_eqtmc = 6; }
-                        else if ((party.currentmap == 0 & look_id_eqtmc == 11) | (party.currentmap == 67 & look_id_eqtmc == 12)) { hascoord_eqtmc = 7; }
+                        else if ((party.currentmap == 0 & look_id_eqtmc == 11) | (party.currentmap == 67 & look_id_eqtmc == 11)) { hascoord_eqtmc = 7; }
                         else if ((party.currentmap == 30 & look_id_eqtmc == 12) | (party.currentmap == 94 & look_id_eqtmc == 12)) { hascoord_eqtmc = 8; }
                         else if ((party.currentmap == 41 & look_id_eqtmc == 12)) { hascoord_eqtmc = 9; }
-                        else if ((party.currentmap == 36 & look_id_eqtmc == 11) | (party.currentmap == 93 & look_id_eqtmc == 12)) { hascoord_eqtmc = 10; }
-                        else if ((party.currentmap == 21 & look_id_eqtmc == 11) | (party.currentmap == 91 & look_id_eqtmc == 12)) { hascoord_eqtmc = 11; }
+                        else if ((party.currentmap == 36 & look_id_eqtmc == 11) | (party.currentmap == 93 & look_id_eqtmc == 11)) { hascoord_eqtmc = 10; }
+                        else if ((party.currentmap == 21 & look_id_eqtmc == 11) | (party.currentmap == 91 & look_id_eqtmc == 11)) { hascoord_eqtmc = 11; }
                         else if ((party.currentmap == 43 & look_id_eqtmc == 12) | (party.currentmap == 86 & look_id_eqtmc == 12)) { hascoord_eqtmc = 12; }
 
                         if (hascoord_eqtmc > -1)

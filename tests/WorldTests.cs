@@ -497,6 +497,11 @@ public class WorldTests : IDisposable
         scene.wait(1f);
         Assert.StartsWith("MAP OF THE VALE: ", text(world.MapNoteText));
         Assert.False(world.MapBtn.activeSelf);
+        Camera camera = world.TheCamera.GetComponent<Camera>();
+        float mapsize = camera.orthographicSize;
+        world.more_zoomin_mapmode();
+        scene.wait(0.3f);
+        Assert.Equal(mapsize * 0.9f, camera.orthographicSize, 3);
         world.Leave_mapmode_Btn_clicked();
         scene.wait(1f);
         Assert.True(world.MapBtn.activeSelf);
