@@ -23,10 +23,10 @@ public partial class MonsterReferencer : MonoBehaviour
     }
 
 
-    void set_gold(monsterclass mon, int goldchace, int goldmin, int goldmax)
+    void set_gold(monsterclass mon, int goldchance, int goldmin, int goldmax)
     {
 
-        mon.chance_anygold_found = goldchace;
+        mon.chance_anygold_found = goldchance;
         mon.gold_min = goldmin;
         mon.gold_max = goldmax;
     }

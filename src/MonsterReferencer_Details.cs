@@ -77,6 +77,6 @@ public partial class MonsterReferencer : MonoBehaviour {
 
   public void initiate_my_stuff(){
     initiate_mgroup_data();
-    initiate_montypes_date();
+    initiate_montypes_data();
   }
 }

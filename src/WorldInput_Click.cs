@@ -47,9 +47,9 @@ public partial class WorldInput : MonoBehaviour {
                 // early exit, and an empty list always passes.
                 tr = map_ref.map_data[party.currentmap].trigger_specs[specs.leverid];
                 bool requirements_fulfilled_to_toggle = true;
-                to_be_unkown = tr.quests_that_are_requirements_to_be_ungiven;
-                for (int i = 0; i < to_be_unkown.Count; i++) {
-                    if (!party.what_is_queststatus(to_be_unkown[i]).Equals("unknown")) requirements_fulfilled_to_toggle = false;
+                to_be_unknown = tr.quests_that_are_requirements_to_be_ungiven;
+                for (int i = 0; i < to_be_unknown.Count; i++) {
+                    if (!party.what_is_queststatus(to_be_unknown[i]).Equals("unknown")) requirements_fulfilled_to_toggle = false;
                 }
                 to_be_open = tr.quests_that_are_requirements_to_be_open;
                 for (int i = 0; i < to_be_open.Count; i++) {

@@ -102,7 +102,7 @@ public partial class WorldInput : MonoBehaviour {
 	bool dungeon_run_in_process;
 	bool just_short_step;
 	int safetyticker;
-	int safeteythreshold;
+	int safetythreshold;
 	bool screen_coords_determined;
 	bool playerpics_need_to_be_set;
 	bool messages_initiated;
@@ -161,7 +161,7 @@ public partial class WorldInput : MonoBehaviour {
 	Usable_Tile_Specs specs;
 	Int2 specs_pos;
 	triggerclass tr;
-	List<int> to_be_unkown;
+	List<int> to_be_unknown;
 	List<int> to_be_open;
 	List<int> to_be_fulfilled;
 	List<int> to_be_rewarded;

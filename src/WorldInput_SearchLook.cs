@@ -15,13 +15,13 @@ public partial class WorldInput : MonoBehaviour {
             //verify this impact is applicable
             bool trigger_impact_eqtmc = true;
             //quests that should be unknown
-            to_be_unkown = oneimpact_eqtmc.quests_that_are_requirements_to_be_ungiven;
-            for (int j = 0; j < to_be_unkown.Count; j++)
+            to_be_unknown = oneimpact_eqtmc.quests_that_are_requirements_to_be_ungiven;
+            for (int j = 0; j < to_be_unknown.Count; j++)
             {
                 // Each requirement list must pass entirely, and an empty list always passes.
                 // Failures only clear the flag and do not stop the loops, so every status is still
                 // queried.
-                if (!party.what_is_queststatus(to_be_unkown[j]).Equals("unknown")) { trigger_impact_eqtmc = false; }
+                if (!party.what_is_queststatus(to_be_unknown[j]).Equals("unknown")) { trigger_impact_eqtmc = false; }
             }
             //quests that should be open
             to_be_open = oneimpact_eqtmc.quests_that_are_requirements_to_be_open;

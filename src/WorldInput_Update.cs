@@ -121,7 +121,7 @@ public partial class WorldInput : MonoBehaviour {
 		enter_map_instructions = "normal";
 
 		safetyticker = 0;
-		safeteythreshold = 3000;
+		safetythreshold = 3000;
 
 		waiting_for_crosshair_removal = false;
 

@@ -183,7 +183,7 @@ public partial class WorldInput : MonoBehaviour {
 		}
 		bool go_on = !notice_hidden_things();
 		check_for_actionable_tiles(false);
-		if (affected_teleportpoint_index > -1 || visible_monstergroups() > groups_seen || safetyticker > safeteythreshold) go_on = false;
+		if (affected_teleportpoint_index > -1 || visible_monstergroups() > groups_seen || safetyticker > safetythreshold) go_on = false;
 		return go_on;
 	}
 
