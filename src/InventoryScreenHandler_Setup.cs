@@ -433,13 +433,13 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
   
   void initiate_spellids_array() {
     spellids_by_group_and_order = new System.Collections.Generic.List<System.Collections.Generic.List<int>>();
-    int a = spell_ref.spellgroupinternalnames.Count;
-    int b = spell_ref.spells_data.Count;
+    int groupcount = spell_ref.spellgroupinternalnames.Count;
+    int spellcount = spell_ref.spells_data.Count;
     string groupname;
-    for (int p=0;p<a;p++) {
+    for (int p=0;p<groupcount;p++) {
       groupname = spell_ref.give_spellgroup_internal_name(p);
       spellids_by_group_and_order.Add(new System.Collections.Generic.List<int>());
-      for (int i=1;i<b;i++) {
+      for (int i=1;i<spellcount;i++) {
         if (spell_ref.spells_data[i].spellgroup.Equals(groupname)) {
           spellids_by_group_and_order[spellids_by_group_and_order.Count-1].Add(i);
         }

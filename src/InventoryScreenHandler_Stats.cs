@@ -324,8 +324,8 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 		players[pl].pllevelups = players[pl].pllevelups - 1;
 		
 		// get bonus talentpoints, and add
-		int baltpt = players[pl].what_tp_gained_on_levelup();
-		players[pl].plleveluppoints = players[pl].plleveluppoints + baltpt;
+		int tp_gained = players[pl].what_tp_gained_on_levelup();
+		players[pl].plleveluppoints = players[pl].plleveluppoints + tp_gained;
 		
 		// decrease HP/SP gain on levelup based on difficulty
 		
@@ -447,17 +447,17 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 		
 		// update display
 		
-		string temps = "HE";
+		string pronoun = "HE";
 		
 		if (!players[pl].is_male)
 		{
-			temps = "SHE";
+			pronoun = "SHE";
 		}
 		
 		LevelUpHeaderText.GetComponent<Text>().text =
 			players[pl].playername.ToUpper() + " HAS ADVANCED A LEVEL!";
 		LevelUpLevelText.GetComponent<Text>().text =
-			temps + " IS NOW OVERALL LEVEL " 
+			pronoun + " IS NOW OVERALL LEVEL " 
 			+ players[pl].pllevel +
 			",";
 		LevelUpClasslevelText.GetComponent<Text>().text =
@@ -476,7 +476,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 
 		LevelUpTPText.GetComponent<Text>().text = 
 			"TALENTPOINTS +"
-			+ baltpt;
+			+ tp_gained;
 		
 		LevelUpExtraImage.GetComponent<Image>().sprite = 
 			pic_ref.give_playerclass_pic(players[pl].plclass, players[pl].plpic_index);

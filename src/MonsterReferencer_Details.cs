@@ -69,8 +69,8 @@ public partial class MonsterReferencer : MonoBehaviour {
 
   List<int> create_intlist(params int[] intlist){
     List<int> my_full_list = new List<int>();
-    foreach(int strg in intlist){
-      my_full_list.Add(strg);
+    foreach(int intval in intlist){
+      my_full_list.Add(intval);
     }
     return my_full_list;
   }

@@ -315,12 +315,12 @@ public partial class WorldInput : MonoBehaviour {
                             }
                             else
                             {
-                                bool hascoord_eqtmc = false;
+                                bool hasdruid_eqtmc = false;
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    if (players[i].plclass == 8) { hascoord_eqtmc = true; }
+                                    if (players[i].plclass == 8) { hasdruid_eqtmc = true; }
                                 }
-                                if (!hascoord_eqtmc)
+                                if (!hasdruid_eqtmc)
                                 {
                                     SceneMgr.GetComponent<PopupManager>().popup_MapMood("You sense this monument has an intrinsic power you can use with Kratos' heart, but you may need to learn about the geomancer guild first in order to activate druid stones.", false, string.Empty);
                                     Music_mgr.play_hmm_sound(false);
@@ -334,9 +334,9 @@ public partial class WorldInput : MonoBehaviour {
                         }
                         else
                         {
-                            bool haslowgrade_eqtmc = false;
-                            for (int i = 0; i < 6; i++) { if (players[i].plclass == 8) { haslowgrade_eqtmc = true; } }
-                            if (!haslowgrade_eqtmc)
+                            bool hasdruid_eqtmc = false;
+                            for (int i = 0; i < 6; i++) { if (players[i].plclass == 8) { hasdruid_eqtmc = true; } }
+                            if (!hasdruid_eqtmc)
                             {
                                 SceneMgr.GetComponent<PopupManager>().popup_MapMood("You sense this monument has an intrinsic power, but you cannot tell what it is or how to activate it. Old tales speak of druids using these monuments for their rituals.", false, string.Empty);
                                 Music_mgr.play_hmm_sound(false);
@@ -351,28 +351,28 @@ public partial class WorldInput : MonoBehaviour {
                     else
                     {
                         //load up the right monument alright...
-                        int hascoord_eqtmc = -1;
+                        int monumentindex_eqtmc = -1;
                         // The conditions are tested top to bottom, and the first matching
                         // map/look-id pair decides the monument index.
-                        if ((party.currentmap == 32 & look_id_eqtmc == 12) | (party.currentmap == 82 & look_id_eqtmc == 12)) { hascoord_eqtmc = 1; }
-                        else if ((party.currentmap == 21 & look_id_eqtmc == 12) | (party.currentmap == 91 & look_id_eqtmc == 12)) { hascoord_eqtmc = 2; }
-                        else if ((party.currentmap == 36 & look_id_eqtmc == 12) | (party.currentmap == 93 & look_id_eqtmc == 12)) { hascoord_eqtmc = 3; }
-                        else if ((party.currentmap == 38 & look_id_eqtmc == 12) | (party.currentmap == 81 & look_id_eqtmc == 12)) { hascoord_eqtmc = 4; }
-                        else if ((party.currentmap == 38 & look_id_eqtmc == 11) | (party.currentmap == 81 & look_id_eqtmc == 11)) { hascoord_eqtmc = 5; }
-                        else if ((party.currentmap == 0 & look_id_eqtmc == 12) | (party.currentmap == 67 & look_id_eqtmc == 12)) { hascoord_eqtmc = 6; }
-                        else if ((party.currentmap == 0 & look_id_eqtmc == 11) | (party.currentmap == 67 & look_id_eqtmc == 11)) { hascoord_eqtmc = 7; }
-                        else if ((party.currentmap == 30 & look_id_eqtmc == 12) | (party.currentmap == 94 & look_id_eqtmc == 12)) { hascoord_eqtmc = 8; }
-                        else if ((party.currentmap == 41 & look_id_eqtmc == 12)) { hascoord_eqtmc = 9; }
-                        else if ((party.currentmap == 36 & look_id_eqtmc == 11) | (party.currentmap == 93 & look_id_eqtmc == 11)) { hascoord_eqtmc = 10; }
-                        else if ((party.currentmap == 21 & look_id_eqtmc == 11) | (party.currentmap == 91 & look_id_eqtmc == 11)) { hascoord_eqtmc = 11; }
-                        else if ((party.currentmap == 43 & look_id_eqtmc == 12) | (party.currentmap == 86 & look_id_eqtmc == 12)) { hascoord_eqtmc = 12; }
+                        if ((party.currentmap == 32 & look_id_eqtmc == 12) | (party.currentmap == 82 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 1; }
+                        else if ((party.currentmap == 21 & look_id_eqtmc == 12) | (party.currentmap == 91 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 2; }
+                        else if ((party.currentmap == 36 & look_id_eqtmc == 12) | (party.currentmap == 93 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 3; }
+                        else if ((party.currentmap == 38 & look_id_eqtmc == 12) | (party.currentmap == 81 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 4; }
+                        else if ((party.currentmap == 38 & look_id_eqtmc == 11) | (party.currentmap == 81 & look_id_eqtmc == 11)) { monumentindex_eqtmc = 5; }
+                        else if ((party.currentmap == 0 & look_id_eqtmc == 12) | (party.currentmap == 67 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 6; }
+                        else if ((party.currentmap == 0 & look_id_eqtmc == 11) | (party.currentmap == 67 & look_id_eqtmc == 11)) { monumentindex_eqtmc = 7; }
+                        else if ((party.currentmap == 30 & look_id_eqtmc == 12) | (party.currentmap == 94 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 8; }
+                        else if ((party.currentmap == 41 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 9; }
+                        else if ((party.currentmap == 36 & look_id_eqtmc == 11) | (party.currentmap == 93 & look_id_eqtmc == 11)) { monumentindex_eqtmc = 10; }
+                        else if ((party.currentmap == 21 & look_id_eqtmc == 11) | (party.currentmap == 91 & look_id_eqtmc == 11)) { monumentindex_eqtmc = 11; }
+                        else if ((party.currentmap == 43 & look_id_eqtmc == 12) | (party.currentmap == 86 & look_id_eqtmc == 12)) { monumentindex_eqtmc = 12; }
 
-                        if (hascoord_eqtmc > -1)
+                        if (monumentindex_eqtmc > -1)
                         {
                             // Each monument index has its own quest id, 39 + index. For example,
                             // index 1 uses quest 40 and index 12 uses quest 51. A fulfilled quest
                             // marks the blessing as already taken.
-                            int monumentquestid_eqtmc = 39 + hascoord_eqtmc;
+                            int monumentquestid_eqtmc = 39 + monumentindex_eqtmc;
                             if (party.what_is_queststatus(monumentquestid_eqtmc).Equals("fulfilled"))
                             {
                                 //already READ this monument
@@ -383,7 +383,7 @@ public partial class WorldInput : MonoBehaviour {
                                 //read message
                                 string monumentmood_eqtmc = "You read the carvings and they start to glow! You receive a blessing:\n";
                                 //apply effect switch
-                                switch (hascoord_eqtmc)
+                                switch (monumentindex_eqtmc)
                                 {
                                     case 1: //(+5resiselec)
                                         monumentmood_eqtmc += "All players +5 resist lightning !\n";
