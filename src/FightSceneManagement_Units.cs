@@ -78,8 +78,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 					}
 				}
 			}
-		int biggest = calculator.active_allies_and_their_ID.Count;
-		for(int i=biggest-1; i > -1; i--) {
+		for(int i=calculator.active_allies_and_their_ID.Count-1; i > -1; i--) {
 			aid_dist_to_pl = calculator.active_allies_and_their_ID[i];
 				xb_dist_mon = calculator.all_allies[aid_dist_to_pl].posx;
 				yb_dist_mon = calculator.all_allies[aid_dist_to_pl].posy;

@@ -269,8 +269,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
             SceneMgr.GetComponent<SceneManagement>().change_key_active("lootintro prev book", (spellbookshown_index > 0));
 
             int cl; int book_ID;
-            Int2 default_item1a = loot_spellbooks[spellbookshown_index];
-            cl = default_item1a.x;
+            cl = loot_spellbooks[spellbookshown_index].x;
             book_ID = loot_spellbooks[spellbookshown_index].y;
             Loot_booktitle.GetComponent<Text>().text = give_spellbook_name(cl, book_ID);
             Loot_bookpic.GetComponent<Image>().sprite = pic_ref.give_spellbook_pic(book_ID);

@@ -772,9 +772,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 
 		game_data.calculate_playerstats(pl, gated);
 		
-		string classhint = give_levelup_class_hints(players[pl].plclass);
-
-		LevelUpHelpText.GetComponent<Text>().text = string.Empty+classhint;
+		LevelUpHelpText.GetComponent<Text>().text = string.Empty+give_levelup_class_hints(players[pl].plclass);
 		
 		LevelUpPanel.SetActive(true);
 		

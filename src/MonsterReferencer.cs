@@ -191,8 +191,7 @@ public partial class MonsterReferencer : MonoBehaviour {
 		// The lookup is built only here. Any later change to monstergroups leaves it stale until
 		// this method runs again. Name i comes from monstergroups[i], so both lists share the same
 		// indices.
-		int true_count = monstergroups.Count;
-		for (int i = 0; i < true_count; i++) {
+		for (int i = 0; i < monstergroups.Count; i++) {
 			quick_monstergroupnamelookup.Add (monstergroups [i].groupname);
 		}
 

@@ -39,8 +39,7 @@ public class SaveLoadScript : MonoBehaviour {
 	}
 
 	public string check_after_random_treasure_found(int mapid, int x, int y) {
-		Partyclass party = GetComponent<Gamedata>().party_data;
-		return achievement("LUCKY FIND: FIND A HIDDEN TREASURE", party.have_I_looted_a_rdmfind_here(mapid, x, y));
+		return achievement("LUCKY FIND: FIND A HIDDEN TREASURE", GetComponent<Gamedata>().party_data.have_I_looted_a_rdmfind_here(mapid, x, y));
 	}
 
 	// ---- the settings and achievements, kept apart from any saved game

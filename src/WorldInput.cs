@@ -5,7 +5,7 @@ using SpriteTile;
 
 public partial class WorldInput : MonoBehaviour {
 
-public void RestBtn_clicked(){   bool YES=true;
+public void RestBtn_clicked(){
   if(DM.GetComponent<SaveLoadScript>().force_memory_collection){clean_memory();}
   // While quest 60 is open the party has no body, so resting is refused before any rest state is
   // touched.
@@ -30,8 +30,8 @@ public void RestBtn_clicked(){   bool YES=true;
 		// Mana counts as recoverable only if the map allows regeneration or the member can
 		// overcome the block. Otherwise it is flagged as restricted, which drives the "can't
 		// recharge here" label.
-		if(sp_rbc<spmax_rbc & (themap.map_allows_for_sp_regen==YES ||
-                               players[i].can_this_player_overcome_manarecoveryblock()==YES)){someonelefttorecoverSP_rbc=true;}
+		if(sp_rbc<spmax_rbc & (themap.map_allows_for_sp_regen ||
+                               players[i].can_this_player_overcome_manarecoveryblock())){someonelefttorecoverSP_rbc=true;}
 		else{if(sp_rbc<spmax_rbc & (!themap.map_allows_for_sp_regen & !players[i].can_this_player_overcome_manarecoveryblock())){SP_restricted_rbc=true;}}
 	}
   }
@@ -87,7 +87,7 @@ public void RestBtn_clicked(){   bool YES=true;
    RestChoiceBtns[2].SetActive(false);   
   }
   }
-  if(someonelefttorecoverHP_rbc==YES || someonelefttorecoverSP_rbc==YES){
+  if(someonelefttorecoverHP_rbc || someonelefttorecoverSP_rbc){
    options_available_rbc.Add(true);
    RestChoiceTexts[3].GetComponent<Text>().text="BOTH";
   }else{
@@ -193,7 +193,7 @@ private int calculate_perception_fluctuationoutcome(int partyskill, bool add_wiz
   return skillroll_cpf;  
 }
 
-private void resting(){ bool YES=true;
+private void resting(){
 	restcounter++;
 	// This cycles 0..9 and advances every 3 ticks, so header_r needs at least 10 entries.
 	fullstops_r=(restcounter%30)/3;
@@ -203,8 +203,8 @@ private void resting(){ bool YES=true;
 		if(players[i].plhp>0){
 			hp_r=players[i].plhp; sp_r=players[i].plsp; hpmax_r=players[i].plhpmax; spmax_r=players[i].plspmax;
 			if(hp_r<hpmax_r){someonelefttorecoverHP_r=true;}
-			if(sp_r<spmax_r & (themap.map_allows_for_sp_regen==YES ||
-                               players[i].can_this_player_overcome_manarecoveryblock()==YES)){someonelefttorecoverSP_r=true;}
+			if(sp_r<spmax_r & (themap.map_allows_for_sp_regen ||
+                               players[i].can_this_player_overcome_manarecoveryblock())){someonelefttorecoverSP_r=true;}
 		}
 	}
 
@@ -213,7 +213,7 @@ private void resting(){ bool YES=true;
 	   // & binds tighter than ||, so this reads (outdoor and tick 267) or (indoor and tick 141)
 	   // within a 280-tick cycle. Stepping one tick past the target keeps a rest started right
 	   // after from stopping on its first tick.
-	   if(party.totalgametime%280==267 & themap.is_this_outdoor_map==YES || party.totalgametime%280==141 & !themap.is_this_outdoor_map){breakitoff_r=true; party.totalgametime+=1;}
+	   if(party.totalgametime%280==267 & themap.is_this_outdoor_map || party.totalgametime%280==141 & !themap.is_this_outdoor_map){breakitoff_r=true; party.totalgametime+=1;}
 	}else{
 	   if(rest_option_selected==1){
           if(!someonelefttorecoverHP_r){breakitoff_r=true;}     		   
@@ -267,7 +267,7 @@ if(closestmontype.y<5){
   }
 }
     // The 10000-tick cap ends any goal that would otherwise never be reached.
-    if(restcounter>10000 || ((breakitoff_r==(YES)))){
+    if(restcounter>10000 || breakitoff_r){
 		if(danger_r){rest_stopped_monstersnear();}else{stop_rest();}
 	}else{
    if(DM.GetComponent<SaveLoadScript>().known_areas_shaded){clear_visibility_overrides(); update_visibility(1);}
@@ -366,7 +366,7 @@ enter_tilemap(party.currentmap,party.posx,party.posy,(sequence_detail==1),false)
 }
 
 
-public void TeleportBtn_clicked(){ bool YES=true;
+public void TeleportBtn_clicked(){
 if(accepting_mainBtn_clicks==true){
  SceneMgr.GetComponent<SceneManagement>().change_key_active("enter or leave",false);
   if(themap.teleportpoints[affected_teleportpoint_index].commence_cinematic.Equals("Wortasarrival")){
@@ -389,7 +389,7 @@ if(accepting_mainBtn_clicks==true){
      party.posx=themap.teleportpoints[affected_teleportpoint_index].targetx;
      party.posy=themap.teleportpoints[affected_teleportpoint_index].targety;
      // Map 58 is exempt from autosave only on this same-map path.
-     if(DM.GetComponent<SaveLoadScript>().autosave_eachmap==YES & party.currentmap!=58){SavingPopupPanel.SetActive(true); SavingPopupHintLabel.GetComponent<Text>().text=string.Empty+Wiki_mgr.give_random_hint(); 
+     if(DM.GetComponent<SaveLoadScript>().autosave_eachmap & party.currentmap!=58){SavingPopupPanel.SetActive(true); SavingPopupHintLabel.GetComponent<Text>().text=string.Empty+Wiki_mgr.give_random_hint(); 
 	    going_through_timed_sequence=true; sequencetrigger=Time.time+0.1f; sequence_instructions="saving_then_mapchange"; 
 	   }else{ 
 		if(party.currentmap==58){ Debug.Log("stopped autosave inside map 58");}
@@ -475,7 +475,7 @@ private void grow_fightlabel_then_call_fight(){
 	                             }
 Int2 locationtilegatheringhelper=new Int2(-1,-1);
 // The last location tile with a set tile wins. If there is none, (-1,-1) is passed.
-for(int ttt=0;ttt<fightlocation_tiles.Count;ttt++){TileInfo deter=fightlocation_tiles[ttt]; if(deter.tile!=-1){TileInfo deter2=fightlocation_tiles[ttt]; locationtilegatheringhelper=new Int2(deter2.set,fightlocation_tiles[ttt].tile);}}
+for(int ttt=0;ttt<fightlocation_tiles.Count;ttt++){if(fightlocation_tiles[ttt].tile!=-1){locationtilegatheringhelper=new Int2(fightlocation_tiles[ttt].set,fightlocation_tiles[ttt].tile);}}
 party_floor=Tile.GetTile(new Int2(party.posx,party.posy),0);
 party_feature=Tile.GetTile(new Int2(party.posx,party.posy),1);	
        SceneMgr.GetComponent<SceneManagement>().go_to_fight_scene(fightparticipants_mgrouptypeindex,fightparticipants_spawnerorigin,themap.map_allows_for_sp_regen,map_ref.map_data[party.currentmap].fight_obstacle_chances,new Int2(party_floor.set,party_floor.tile),new Int2(party_feature.set,party_feature.tile),locationtilegatheringhelper);

@@ -287,7 +287,6 @@ public partial class WorldInput : MonoBehaviour {
         set_next_mapmode_timeinterval();
     }
     void mapmode_update() {
-        bool yes_1 = true;
         current_camsize_mu = TheCamera.GetComponent<Camera>().orthographicSize;
         // First opening only: jump to the target size once, then back, then tween. The hint panel
         // shown at opening stays up until the flip back.
@@ -303,7 +302,7 @@ public partial class WorldInput : MonoBehaviour {
             SceneMgr.GetComponent<SceneManagement>().slow_change_key_state("map view"); // prevents any buttons from being pressed during tween down from fast zoom.
         }
         // assuming ordinary tween control up to the current target, whatever it may be.
-        else if (mapmode_stage.Equals("reach_zoomtarget") | ((mapmode_stage.Equals("quickflipin_before_zooming")) & (mapmode_flipped_before == yes_1))) {
+        else if (mapmode_stage.Equals("reach_zoomtarget") | ((mapmode_stage.Equals("quickflipin_before_zooming")) & mapmode_flipped_before)) {
             var_mu = mapmode_targetcamsize - current_camsize_mu;
             // The step grows with the current size up to a cap of 3. Example: size 4 gives 1.2 per
             // tick, and size 20 gives 3.

@@ -84,10 +84,9 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 
 	void process_LOOK_selection(Int2 thetilepos,bool able_to_execute_search){
 
-		bool g=true;
 
 		if(LOS_script.is_this_tile_visible(thetilepos)){
-		if (thetilepos.x==last_set_LOOKcrosshair.x & thetilepos.y==last_set_LOOKcrosshair.y & able_to_execute_search==g){
+		if (thetilepos.x==last_set_LOOKcrosshair.x & thetilepos.y==last_set_LOOKcrosshair.y & able_to_execute_search){
 
 				if(Mathf.Abs(party.posx-thetilepos.x)<2 & Mathf.Abs(party.posy-thetilepos.y)<2){
 					SearchBtn_clicked();
@@ -112,9 +111,8 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 
 			
 
-			int checknumb=party.mgrposx.Count;
 			
-			for(int w=checknumb-1;w>-1;w--){
+			for(int w=party.mgrposx.Count-1;w>-1;w--){
 				if(party.mgrposx[w]==thetilepos.x&party.mgrposy[w]==thetilepos.y){
 					mgrouptype_index_pls=mon_ref.give_monstergrouptype_index(party.mgrTypename[w]);
 					thename_pls=mon_ref.monstergroups[mgrouptype_index_pls].displayname;
@@ -217,7 +215,7 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 							doorid_pls=doorchestid_pls;
 							if(doorid_pls==1||(doorid_pls>1 && themap.door_difficulties.ContainsKey(doorid_pls))){
 					
-									if  (party.have_I_unlocked_a_door_here(party.currentmap,thetilepos.x,thetilepos.y)==g | doorid_pls==1){//i.e. have been unlocked.
+									if  (party.have_I_unlocked_a_door_here(party.currentmap,thetilepos.x,thetilepos.y) | doorid_pls==1){//i.e. have been unlocked.
 									newbit_pls=". This door is open";
 										if(fg_tile.tile!=-1&(fg_tile.set==2&fg_tile.tile==125)){newbit_pls=". It will let you pass";}
 									}else{//not been unlocked.
@@ -398,15 +396,13 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 	
 	public void landscape_click(){
 		if (LookModeactive){
-			Vector3 mousepos=Input.mousePosition;
-			Tile.ScreenToMapPosition(new Vector2(mousepos.x,Input.mousePosition.y),out thetilepos_lsc);
+			Tile.ScreenToMapPosition(new Vector2(Input.mousePosition.x,Input.mousePosition.y),out thetilepos_lsc);
 			process_LOOK_selection(thetilepos_lsc,true);
 			}
 		else if (accepting_mainBtn_clicks){
 			check_for_message_to_be_cleared_on_move();
 			safetyticker=0;
-			Vector3 mousepos=Input.mousePosition;
-			Tile.ScreenToMapPosition(new Vector2(mousepos.x,Input.mousePosition.y),out thetilepos_lsc);
+			Tile.ScreenToMapPosition(new Vector2(Input.mousePosition.x,Input.mousePosition.y),out thetilepos_lsc);
 			blacked_out=true;
 			if (LOS_script.is_this_tile_visible(thetilepos_lsc)){
 				blacked_out=false;
@@ -463,7 +459,6 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 
 	public void timepasses(){
 
-		bool ST=true;
 
 				check_for_gold_loss();
 
@@ -476,7 +471,7 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 
 			if(party.totalgametime%280==140){party.resetalldailyskills();//daily skill reset.
 				
-				if(DM.GetComponent<SaveLoadScript>().show_dailyskillreset==ST & !party.what_is_queststatus(60).Equals("open")){SceneMgr.GetComponent<PopupManager>().popup_note_DailyReset();}
+				if(DM.GetComponent<SaveLoadScript>().show_dailyskillreset & !party.what_is_queststatus(60).Equals("open")){SceneMgr.GetComponent<PopupManager>().popup_note_DailyReset();}
 				}
 			}
 		}

@@ -481,8 +481,7 @@ public partial class WorldInput : MonoBehaviour {
                     //not yet found, have we found it right now after having decided to search a tile WITHOUT ?, but with skill gain on perception
                     if (!found_secret_here_now) //== IN FIELD SKILL GAIN!
                     {
-                        Int2 highestpl_and_aggregateperceptionrating_eqtmc_tmv3 = party.partyskill_highestpl_and_aggregate_rating(10);
-                        int aggregate_perception_eqtmc = (int)(1f * highestpl_and_aggregateperceptionrating_eqtmc_tmv3.y);
+                        int aggregate_perception_eqtmc = party.partyskill_highestpl_and_aggregate_rating(10).y;
                         // The secret layer's trigger is used directly as the index into
                         // secretpassage_difficulties, so it must be within that list.
                         int secret_passage_detection_rate_eqtmc = themap.secretpassage_difficulties[secretstrength_eqtmc];
@@ -540,8 +539,7 @@ public partial class WorldInput : MonoBehaviour {
                         //not yet found, have we found it right now after having decided to search a tile WITHOUT ?
                         if (!found_secret_here_now)
                         {
-                            Int2 highestpl_and_aggregateperceptionrating_eqtmc_tmv3 = party.partyskill_highestpl_and_aggregate_rating(10);
-                            int aggregate_perception_eqtmc = (int)(1f * highestpl_and_aggregateperceptionrating_eqtmc_tmv3.y);
+                            int aggregate_perception_eqtmc = party.partyskill_highestpl_and_aggregate_rating(10).y;
                             int rdm_treasure_detection_rate_eqtmc = themap.rdmfind_specifics[rdmfindid_eqtmc].difficulty_to_get;
                             int lowest_chance_to_find_eqtmc = 79 + (7 * difficulty);
                             rdm_treasure_detection_rate_eqtmc = (rdm_treasure_detection_rate_eqtmc * lowest_chance_to_find_eqtmc) / 100;
