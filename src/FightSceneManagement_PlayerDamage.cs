@@ -28,7 +28,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
         critchance_dtp = damp.crit_chance;
         if (critchance_dtp > 0)
         {
-            critresfactor_dtp = (float)calculator.fscalculator.rescrit_forplayer_afterfightspells(pl_dtp);
+            critresfactor_dtp = calculator.fscalculator.rescrit_forplayer_afterfightspells(pl_dtp);
             if (UnityEngine.Random.Range(0, 100) < critchance_dtp)
             {
                 if (UnityEngine.Random.Range(0,100) > critresfactor_dtp)
@@ -64,13 +64,13 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             showphysicalparticles_dtp = true;
             if (pl_dtp < 6)
             {
-                acfactor_dtp = (float)Mathf.Max(0, players[pl_dtp].plAC_slice + ACboost_dtp);
+                acfactor_dtp = Mathf.Max(0, players[pl_dtp].plAC_slice + ACboost_dtp);
             }
             else     // an ally
             {
                 if (calculator.all_allies.Count > (pl_dtp - 6))
                 {
-                    acfactor_dtp = (float)Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_slice + ACboost_dtp);
+                    acfactor_dtp = Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_slice + ACboost_dtp);
                 }
                 else
                 {
@@ -96,7 +96,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             physicalrawdam_dtp += rawdam_dtp;
             if ((acfactor_dtp > 10000f) & pl_dtp > 5 && calculator.all_allies[pl_dtp - 6].mc.is_it_an_undead && total_undead_factor_dtp > 100)
             {
-                acfactor_dtp = (float)Mathf.Max(0, 200 - total_undead_factor_dtp);
+                acfactor_dtp = Mathf.Max(0, 200 - total_undead_factor_dtp);
             }
             leftdam_dtp = Mathf.Max(0, (int)((rawdam_dtp - (0.1f * acfactor_dtp)) * Mathf.Pow(0.95f, acfactor_dtp / 10f)));
             dam_dtp += leftdam_dtp;
@@ -108,13 +108,13 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             showphysicalparticles_dtp = true;
             if (pl_dtp < 6)
             {
-                acfactor_dtp = (float)Mathf.Max(0, players[pl_dtp].plAC_pierce + ACboost_dtp);
+                acfactor_dtp = Mathf.Max(0, players[pl_dtp].plAC_pierce + ACboost_dtp);
             }
             else
             {
                 if (calculator.all_allies.Count > (pl_dtp - 6))
                 {
-                    acfactor_dtp = (float)Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_pierce + ACboost_dtp);
+                    acfactor_dtp = Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_pierce + ACboost_dtp);
                 }
                 else
                 {
@@ -140,7 +140,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             physicalrawdam_dtp += rawdam_dtp;
             if ((acfactor_dtp > 10000f) & pl_dtp > 5 && calculator.all_allies[pl_dtp - 6].mc.is_it_an_undead && total_undead_factor_dtp > 100)
             {
-                acfactor_dtp = (float)Mathf.Max(0, 200 - total_undead_factor_dtp);
+                acfactor_dtp = Mathf.Max(0, 200 - total_undead_factor_dtp);
             }
             leftdam_dtp = Mathf.Max(0, (int)((rawdam_dtp - (0.1f * acfactor_dtp)) * Mathf.Pow(0.95f, acfactor_dtp / 10f)));
             dam_dtp += leftdam_dtp;
@@ -176,13 +176,13 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             showphysicalparticles_dtp = true;
             if (pl_dtp < 6)
             {
-                acfactor_dtp = (float)Mathf.Max(0, players[pl_dtp].plAC_bludg + ACboost_dtp);
+                acfactor_dtp = Mathf.Max(0, players[pl_dtp].plAC_bludg + ACboost_dtp);
             }
             else
             {
                 if (calculator.all_allies.Count > (pl_dtp - 6))
                 {
-                    acfactor_dtp = (float)Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_bludg + ACboost_dtp);
+                    acfactor_dtp = Mathf.Max(0, calculator.all_allies[pl_dtp - 6].mc.AC_bludg + ACboost_dtp);
                 }
                 else
                 {
@@ -207,7 +207,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
             physicalrawdam_dtp += rawdam_dtp;
             if ((acfactor_dtp > 10000f) & pl_dtp > 5 && calculator.all_allies[pl_dtp - 6].mc.is_it_an_undead && total_undead_factor_dtp > 100)
             {
-                acfactor_dtp = (float)Mathf.Max(0, 200 - total_undead_factor_dtp);
+                acfactor_dtp = Mathf.Max(0, 200 - total_undead_factor_dtp);
             }
             leftdam_dtp = Mathf.Max(0, (int)((rawdam_dtp - (0.1f * acfactor_dtp)) * Mathf.Pow(0.95f, acfactor_dtp / 10f)));
             dam_dtp += leftdam_dtp;
@@ -453,9 +453,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
                 {
                     if (((players[pl_dtp].plrealSTR * 10) / strengthforstuncalc_dtp) > 20)
                     {
-                        uppingfactor = Mathf.Pow((0.0001f + (float)players[pl_dtp].plrealSTR) / (float)strengthforstuncalc_dtp, 0.66f);
+                        uppingfactor = Mathf.Pow((0.0001f + players[pl_dtp].plrealSTR) / strengthforstuncalc_dtp, 0.66f);
                     }
-                    calculator.fight_playerdata[pl_dtp].stunticker = Mathf.Max(Mathf.Min(2 * movetime_dtp, (int)(movetime_dtp * (float)strengthforstuncalc_dtp / (float)players[pl_dtp].plrealSTR / uppingfactor)), calculator.fight_playerdata[pl_dtp].stunticker);
+                    calculator.fight_playerdata[pl_dtp].stunticker = Mathf.Max(Mathf.Min(2 * movetime_dtp, (int)(movetime_dtp * (float)strengthforstuncalc_dtp / players[pl_dtp].plrealSTR / uppingfactor)), calculator.fight_playerdata[pl_dtp].stunticker);
                     calculator.fight_playerdata[pl_dtp].stuntype = "stunned";
                 }
                 else
@@ -465,9 +465,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
                     {
                         if (((calculator.all_allies[pl_dtp - 6].mc.str * 10) / strengthforstuncalc_dtp) > 20)
                         {
-                            uppingfactor = Mathf.Pow((0.0001f + (float)calculator.all_allies[pl_dtp - 6].mc.str) / (float)strengthforstuncalc_dtp, 0.66f);
+                            uppingfactor = Mathf.Pow((0.0001f + calculator.all_allies[pl_dtp - 6].mc.str) / strengthforstuncalc_dtp, 0.66f);
                         }
-                        calculator.all_allies[pl_dtp - 6].stunticker = Mathf.Max(Mathf.Min(2 * movetime_dtp, (int)(movetime_dtp * (float)strengthforstuncalc_dtp / (float)calculator.all_allies[pl_dtp - 6].mc.str / uppingfactor)), calculator.all_allies[pl_dtp - 6].stunticker);
+                        calculator.all_allies[pl_dtp - 6].stunticker = Mathf.Max(Mathf.Min(2 * movetime_dtp, (int)(movetime_dtp * (float)strengthforstuncalc_dtp / calculator.all_allies[pl_dtp - 6].mc.str / uppingfactor)), calculator.all_allies[pl_dtp - 6].stunticker);
                         calculator.all_allies[pl_dtp - 6].stuntype = "stunned";
                     }
                     else

@@ -6,9 +6,9 @@ using SpriteTile;
 
 public partial class InventoryScreenHandler : ManagersThatResizeStuff {
 
-  public System.Collections.Generic.List<GameObject> to_be_sized_medium_buttons;
-  public System.Collections.Generic.List<GameObject> to_be_sized_big_buttons;
-  public System.Collections.Generic.List<GameObject> to_be_sized_big_buttons_LARGE;
+  public List<GameObject> to_be_sized_medium_buttons;
+  public List<GameObject> to_be_sized_big_buttons;
+  public List<GameObject> to_be_sized_big_buttons_LARGE;
 
   public bool am_I_in_fight;
 
@@ -26,7 +26,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
   private int stash_firstshowing;
   private int pl;
   NPCclass.shopstats shop;
-  System.Collections.Generic.List<string> leveluphelptexts;
+  List<string> leveluphelptexts;
   [HideInInspector] public Dictionary<string,int> itemslot_for_itemclass;
   public GameObject DM;
   public GameObject SceneMgr;
@@ -45,19 +45,19 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
   [HideInInspector] MusicMgr Music_mgr;
   [HideInInspector] WikiManager Wiki_mgr;
   [HideInInspector] Partyclass party;
-  [HideInInspector] System.Collections.Generic.List<Playerclass> players;
+  [HideInInspector] List<Playerclass> players;
   int activespellorskill_ID;
-  public System.Collections.Generic.List<GameObject> playerpics;
-  public System.Collections.Generic.List<GameObject> playeroverlaypics;
+  public List<GameObject> playerpics;
+  public List<GameObject> playeroverlaypics;
   public GameObject InventorySelectPanel;
   public GameObject InventorySortPanel;
   public GameObject InventoryChangePanel;
   public GameObject InventoryBigContentPanel;
-  public System.Collections.Generic.List<GameObject> invstash_slot_pics;
-  public System.Collections.Generic.List<GameObject> invstash_frame_pics;
+  public List<GameObject> invstash_slot_pics;
+  public List<GameObject> invstash_frame_pics;
   public GameObject TalentpointPanel;
   public GameObject BookStorePanel;
-  System.Collections.Generic.List<System.Collections.Generic.List<int>> spellids_by_group_and_order;
+  List<List<int>> spellids_by_group_and_order;
   
   int enhancing_activeplayer;
   int enhancing_activeitem;
@@ -170,30 +170,30 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
       if (party.invorstashshown.Equals("inv")) {
         if (party.partyinvitems.Count > (c+inv_firstshowing-1)) {
           (invstash_slot_pics[c]).SetActive(true);
-          ((UnityEngine.UI.Image)invstash_slot_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).sprite = pic_ref.give_item_pic(party.partyinvitems[(c+inv_firstshowing)-1].item_ID);
-          System.Collections.Generic.List<string> reasons = any_reason_this_item_is_not_equippable(party.partyinvitems[(c+inv_firstshowing)-1]);
+          ((Image)invstash_slot_pics[c].GetComponent(typeof(Image))).sprite = pic_ref.give_item_pic(party.partyinvitems[(c+inv_firstshowing)-1].item_ID);
+          List<string> reasons = any_reason_this_item_is_not_equippable(party.partyinvitems[(c+inv_firstshowing)-1]);
           if (reasons.Count>0) {
-            ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.red;
+            ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.red;
           } else {
-            ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.white;
+            ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.white;
           }
         } else { /*that slot has no storage used, so deactivate the picture overlay*/
           (invstash_slot_pics[c]).SetActive(false);
-          ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.white;
+          ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.white;
         }
       } else {
         if (party.partystashitems.Count > (c+stash_firstshowing-1)) {
           (invstash_slot_pics[c]).SetActive(true);
-          ((UnityEngine.UI.Image)invstash_slot_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).sprite = pic_ref.give_item_pic(party.partystashitems[(c+stash_firstshowing)-1].item_ID);
-          System.Collections.Generic.List<string> reasons = any_reason_this_item_is_not_equippable(party.partystashitems[(c+stash_firstshowing)-1]);
+          ((Image)invstash_slot_pics[c].GetComponent(typeof(Image))).sprite = pic_ref.give_item_pic(party.partystashitems[(c+stash_firstshowing)-1].item_ID);
+          List<string> reasons = any_reason_this_item_is_not_equippable(party.partystashitems[(c+stash_firstshowing)-1]);
           if (reasons.Count>0) {
-            ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.red;
+            ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.red;
           } else {
-            ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.white;
+            ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.white;
           }
         } else { /*that slot has no storage used, so deactivate the picture overlay*/
           (invstash_slot_pics[c]).SetActive(false);
-          ((UnityEngine.UI.Image)invstash_frame_pics[c].GetComponent(typeof(UnityEngine.UI.Image))).color = Color.white;
+          ((Image)invstash_frame_pics[c].GetComponent(typeof(Image))).color = Color.white;
         }
       }
     }
@@ -298,18 +298,18 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
     }
     pl = newpl;
     for (int p=0;p<6;p++) {
-      playerpics[p].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.give_playerclass_pic(players[p].plclass,players[p].plpic_index);
+      playerpics[p].GetComponent<Image>().sprite = pic_ref.give_playerclass_pic(players[p].plclass,players[p].plpic_index);
       if (pl==p) {
-        playeroverlaypics[p].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.give_GREENHIGHLIGHT_overlaypic();
+        playeroverlaypics[p].GetComponent<Image>().sprite = pic_ref.give_GREENHIGHLIGHT_overlaypic();
       }
       else if (players[p].plhp < 1) {
-        playeroverlaypics[p].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.give_DEATH_overlaypic();
+        playeroverlaypics[p].GetComponent<Image>().sprite = pic_ref.give_DEATH_overlaypic();
       }
       else if ((players[p].pllevelups>0) & !(displaymode.Equals("enhancer"))) {
-        playeroverlaypics[p].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.give_LEVELUP_overlaypic();
+        playeroverlaypics[p].GetComponent<Image>().sprite = pic_ref.give_LEVELUP_overlaypic();
       }
       else {
-        playeroverlaypics[p].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.give_EMPTY_overlaypic();
+        playeroverlaypics[p].GetComponent<Image>().sprite = pic_ref.give_EMPTY_overlaypic();
       }
     }
   }
@@ -368,7 +368,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
   }
   
   void initiate_leveluphelptexts() {
-    leveluphelptexts = new System.Collections.Generic.List<string>();
+    leveluphelptexts = new List<string>();
     leveluphelptexts.Add("AS A FIGHTER, A GOOD TP INVESTMENT IS TO RAISE STRENGTH NOW, OR FIND A TRAINER TO IMPROVE THE SKILLS: DETERMINATION, SHOULDER BASH, HARDEN UP OR HIS CHOSEN WEAPON'S SKILL.");
     leveluphelptexts.Add("AS A BARBARIAN, A GOOD TP INVESTMENT IS TO RAISE STRENGTH NOW, OR FIND A TRAINER TO IMPROVE THE SKILLS: RAGE, SHOULDER BASH, REPULSION OR HIS CHOSEN WEAPON'S SKILL.");
     leveluphelptexts.Add("AS A RANGER, A GOOD TP INVESTMENT IS TO RAISE STR AND DEX NOW, OR FIND A TRAINER TO IMPROVE THE SKILLS: DETERMINATION, HARDEN UP, OR THE RANGED WEAPON SKILL.");
@@ -420,25 +420,25 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
   
   void choose_button_sizes() {
     for (int u = 0; u < to_be_sized_medium_buttons.Count; u++) {
-      to_be_sized_medium_buttons[u].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.sized_medium_button();
+      to_be_sized_medium_buttons[u].GetComponent<Image>().sprite = pic_ref.sized_medium_button();
     }
     for (int u = 0; u < to_be_sized_big_buttons.Count; u++) {
-      to_be_sized_big_buttons[u].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.sized_big_button(false);
+      to_be_sized_big_buttons[u].GetComponent<Image>().sprite = pic_ref.sized_big_button(false);
     }
     for (int u = 0; u < to_be_sized_big_buttons_LARGE.Count; u++) {
-      to_be_sized_big_buttons_LARGE[u].GetComponent<UnityEngine.UI.Image>().sprite = pic_ref.sized_big_button(true);
+      to_be_sized_big_buttons_LARGE[u].GetComponent<Image>().sprite = pic_ref.sized_big_button(true);
     }
   }
   
   
   void initiate_spellids_array() {
-    spellids_by_group_and_order = new System.Collections.Generic.List<System.Collections.Generic.List<int>>();
+    spellids_by_group_and_order = new List<List<int>>();
     int groupcount = spell_ref.spellgroupinternalnames.Count;
     int spellcount = spell_ref.spells_data.Count;
     string groupname;
     for (int p=0;p<groupcount;p++) {
       groupname = spell_ref.give_spellgroup_internal_name(p);
-      spellids_by_group_and_order.Add(new System.Collections.Generic.List<int>());
+      spellids_by_group_and_order.Add(new List<int>());
       for (int i=1;i<spellcount;i++) {
         if (spell_ref.spells_data[i].spellgroup.Equals(groupname)) {
           spellids_by_group_and_order[spellids_by_group_and_order.Count-1].Add(i);

@@ -429,7 +429,7 @@ SceneMgr.GetComponent<SceneManagement>().set_safety_key_state();
 		obs_dwarves_loss= party.how_many_players_are_alive_and_obsessed_dwarves();
 
 		if (obs_dwarves_loss>0 & obs_dwarves_loss<7){
-			  if (party.partygold<100){if (UnityEngine.Random.Range(0,100)<(10+(4*obs_dwarves_loss))){party.partygold=party.partygold-1;}}
+			  if (party.partygold<100){if (Random.Range(0,100)<(10+(4*obs_dwarves_loss))){party.partygold=party.partygold-1;}}
 			  else if (party.partygold<1001){party.partygold=party.partygold-1;}
 			  else{party.partygold=party.partygold-((int)((party.partygold/(10000f/themap.maptimescale))*obs_dwarves_loss));}
 		party.partygold=Mathf.Max(0,party.partygold);

@@ -52,7 +52,7 @@ public partial class WorldInput : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		spots_blacked_out = new List<SpriteTile.Int2> ();
+		spots_blacked_out = new List<Int2> ();
 
 		fontsizing_list = create_list (
 			"ABCDE FGHIJ KLMNO", "ABCDE FGHIJ KLMNO .,!", 
@@ -222,7 +222,7 @@ public partial class WorldInput : MonoBehaviour {
 
 	public class ShortestPathStep
 	{
-		public SpriteTile.Int2 position;
+		public Int2 position;
 		public int gScore;
 		public int hScore;
 		public ShortestPathStep parent;    
