@@ -42,6 +42,7 @@ public partial class WorldInput : MonoBehaviour {
 		RestChoiceTexts[5].GetComponent<Text>().text = "REST 60 TURNS";
 		option_safety_on = true;
 		zoomed_in = true;
+		Tile.SetCamera(TheCamera.GetComponent<Camera>());
 		TheCamera.GetComponent<Camera>().orthographicSize = what_is_zoomedin_camsize();
 		clear_fightvariables();
 		GameObject[] closed = { LoadingPopupPanel, SavingPopupPanel, RecallingMapPopupPanel, FightPopupPanel, RestingPanel,

@@ -7,7 +7,7 @@ public partial class WorldInput : MonoBehaviour {
 
 	// The camera looks at tile (x, y); in the map view that is the spot the directional buttons move.
 	void set_tileposition(int x, int y, bool in_map_view) {
-		Tile.camera_centre = new Vector2(x, y);
+		TheCamera.GetComponent<Transform>().position = new Vector3(x, y, TheCamera.GetComponent<Transform>().position.z);
 		if (in_map_view) {
 			mapmode_currentx = x;
 			mapmode_currenty = y;

@@ -10,8 +10,8 @@ namespace SpriteTile
         // pixels per tile on screen; tile (x, y) has its centre at whole tile coordinates
         public const int tile_size_px = 32;
         public static Vector2 screen_size = new Vector2(1024f, 768f);
-        // the tile coordinates the centre of the screen (the main camera) looks at
-        public static Vector2 camera_centre = new Vector2(0f, 0f);
+        // the camera whose position (in tile coordinates) is the centre of the screen
+        static Camera view_camera;
 
         static readonly Dictionary<int, Dictionary<Int2, TileInfo>> tiles = new Dictionary<int, Dictionary<Int2, TileInfo>>();
         static readonly Dictionary<int, Dictionary<Int2, int>> triggers = new Dictionary<int, Dictionary<Int2, int>>();
@@ -71,10 +71,16 @@ namespace SpriteTile
             layers_active[layer] = active;
         }
 
+        public static void SetCamera(Camera cam)
+        {
+            view_camera = cam;
+        }
+
         public static bool ScreenToMapPosition(Vector2 screenPos, out Int2 mapPos)
         {
-            float tile_x = (screenPos.x - screen_size.x / 2f) / tile_size_px + camera_centre.x;
-            float tile_y = (screenPos.y - screen_size.y / 2f) / tile_size_px + camera_centre.y;
+            Vector3 centre = view_camera.GetComponent<Transform>().position;
+            float tile_x = (screenPos.x - screen_size.x / 2f) / tile_size_px + centre.x;
+            float tile_y = (screenPos.y - screen_size.y / 2f) / tile_size_px + centre.y;
             mapPos = new Int2((int)Math.Floor(tile_x + 0.5f), (int)Math.Floor(tile_y + 0.5f));
             return mapPos.x >= 0 && mapPos.y >= 0;
         }
@@ -82,8 +88,9 @@ namespace SpriteTile
         // for the host: the screen pixel at the centre of tile pos, the inverse of ScreenToMapPosition
         public static Vector3 MapToScreenPosition(Int2 pos)
         {
-            return new Vector3((pos.x - camera_centre.x) * tile_size_px + screen_size.x / 2f,
-                               (pos.y - camera_centre.y) * tile_size_px + screen_size.y / 2f, 0f);
+            Vector3 centre = view_camera.GetComponent<Transform>().position;
+            return new Vector3((pos.x - centre.x) * tile_size_px + screen_size.x / 2f,
+                               (pos.y - centre.y) * tile_size_px + screen_size.y / 2f, 0f);
         }
 
         // empties every layer (tiles, triggers, layer switches) before a new map is built
